@@ -1,0 +1,82 @@
+#pragma warning disable 1591
+
+namespace Autodesk.AutoCAD.Interop
+{
+
+    /// <summary>
+    /// The GUID identifies the AutoCAD document interface; changing it breaks type equivalence with
+    /// the real interop assembly.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("A21683C6-3E9E-4DC2-A108-75BA7D7097F7")]
+    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
+    [System.Runtime.InteropServices.ComImportAttribute()]
+    public interface IAcadDocument : Autodesk.AutoCAD.Interop.Common.IAcadDatabase
+    {
+        
+        Autodesk.AutoCAD.Interop.Common.AcadLayers Layers {
+            [System.Runtime.InteropServices.DispIdAttribute(7)]
+            [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
+        
+        string Name {
+            [System.Runtime.InteropServices.DispIdAttribute(35)]
+            [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.BStr)]
+            get;
+        }
+        
+        bool Active {
+            [System.Runtime.InteropServices.DispIdAttribute(56)]
+            get;
+        }
+        
+        Autodesk.AutoCAD.Interop.Common.AcadDatabase Database {
+            [System.Runtime.InteropServices.DispIdAttribute(67)]
+            [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
+    }
+    
+    /// <summary>
+    /// DefaultMember Item lets C# index the collection directly, which calls Item with the index as
+    /// a VARIANT.
+    /// </summary>
+    [System.Runtime.InteropServices.GuidAttribute("9A7C0FAB-9E46-46CD-8902-0BDEA01A36BB")]
+    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
+    [System.Reflection.DefaultMemberAttribute("Item")]
+    [System.Runtime.InteropServices.ComImportAttribute()]
+    public interface IAcadDocuments : System.Collections.IEnumerable
+    {
+        
+        int Count {
+            [System.Runtime.InteropServices.DispIdAttribute(1610743810)]
+            get;
+        }
+        
+        /// <summary>
+        /// The index is marshalled as a VARIANT, so both a numeric position and a document name can
+        /// be passed.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(0)]
+        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
+        AcadDocument Item([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] object Index);
+        
+        /// <summary>
+        /// DispId -4 is the standard COM enumerator id; the custom marshaler turns the returned
+        /// IEnumVARIANT into a .NET IEnumerator for foreach.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(-4)]
+        [return: System.Runtime.InteropServices.MarshalAs(System.Runtime.InteropServices.UnmanagedType.CustomMarshaler, MarshalType="System.Runtime.InteropServices.CustomMarshalers.EnumeratorToEnumVariantMarshaler, CustomMarshal" +
+            "ers, Version=4.0.0.0, Culture=neutral, PublicKeyToken=b03f5f7f11d50a3a")]
+        new System.Collections.IEnumerator GetEnumerator();
+        
+        /// <summary>
+        /// TemplateName is optional; if it is omitted the COM call receives a missing VARIANT.
+        /// </summary>
+        [System.Runtime.InteropServices.DispIdAttribute(1610743812)]
+        [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
+        AcadDocument Add([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OptionalAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] object TemplateName);
+    }
+}
+
+#pragma warning restore 1591

@@ -1,0 +1,43 @@
+using System;
+using System.Runtime.InteropServices;
+
+using Autodesk.AutoCAD.Interop;
+using Autodesk.AutoCAD.Interop.Common;
+
+using Aec = Autodesk.AEC.Interop.Base;
+using AecBase = Autodesk.AEC.Interop.UIBase;
+using C = System;
+using Autodesk.AECC.Interop.Land;
+
+namespace Autodesk.AECC.Interop.UiLand
+{
+    /// <summary>
+    /// Local COM interface for the Civil document; each DispId must match the type library or
+    /// late-bound calls reach the wrong member.
+    /// </summary>
+    [Guid("E9330004-0064-4186-8DF9-3D5372B7DC57"), TypeIdentifier]
+    [ComImport]
+    public interface IAeccDocument : AecBase.IAecBaseDocument, AecBase.IAecDocument, Autodesk.AutoCAD.Interop.IAcadDocument, Autodesk.AutoCAD.Interop.Common.IAcadDatabase
+    {
+        [DispId(30000021)]
+        AeccSurfaceStyles SurfaceStyles { [DispId(30000021)][return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        [DispId(30000029)]
+        AeccLabelStyles PointLabelStyles { [DispId(30000029)][return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        [DispId(30000043)]
+        AeccPointStyles PointStyles { [DispId(30000043)][return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        [DispId(30000049)]
+        AeccPoints Points { [return: MarshalAs(UnmanagedType.Interface)][DispId(30000049)] get; }
+
+        [DispId(30000051)]
+        AeccPointGroups PointGroups { [return: MarshalAs(UnmanagedType.Interface)][DispId(30000051)] get; }
+
+        [DispId(30000053)]
+        AeccSurfaces Surfaces { [return: MarshalAs(UnmanagedType.Interface)][DispId(30000053)] get; }
+
+        [DispId(30000062)]
+        AeccSettingsRoot Settings { [DispId(30000062)][return: MarshalAs(UnmanagedType.Interface)] get; }
+    }
+}
