@@ -1,17 +1,23 @@
+// Stand-in for the CAD system's COM automation (no CAD program here): the document interfaces,
+// declared once for every part; the classes in this folder implement them in memory.
 #pragma warning disable 1591
 
 namespace Autodesk.AutoCAD.Interop
 {
 
     /// <summary>
-    /// The GUID identifies the AutoCAD document interface; changing it breaks type equivalence with
-    /// the real interop assembly.
+    /// The GUID identifies the document interface of the COM type library. ModelSpace comes from
+    /// IAcadDatabase.
     /// </summary>
     [System.Runtime.InteropServices.GuidAttribute("A21683C6-3E9E-4DC2-A108-75BA7D7097F7")]
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
-    [System.Runtime.InteropServices.ComImportAttribute()]
     public interface IAcadDocument : Autodesk.AutoCAD.Interop.Common.IAcadDatabase
     {
+        
+        Autodesk.AutoCAD.Interop.Common.AcadBlocks Blocks {
+            [System.Runtime.InteropServices.DispIdAttribute(3)]
+            [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
+            get;
+        }
         
         Autodesk.AutoCAD.Interop.Common.AcadLayers Layers {
             [System.Runtime.InteropServices.DispIdAttribute(7)]
@@ -42,9 +48,7 @@ namespace Autodesk.AutoCAD.Interop
     /// a VARIANT.
     /// </summary>
     [System.Runtime.InteropServices.GuidAttribute("9A7C0FAB-9E46-46CD-8902-0BDEA01A36BB")]
-    [System.Runtime.InteropServices.TypeIdentifierAttribute()]
     [System.Reflection.DefaultMemberAttribute("Item")]
-    [System.Runtime.InteropServices.ComImportAttribute()]
     public interface IAcadDocuments : System.Collections.IEnumerable
     {
         
@@ -77,6 +81,23 @@ namespace Autodesk.AutoCAD.Interop
         [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
         AcadDocument Add([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OptionalAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] object TemplateName);
     }
+
+    public interface AcadDocument : IAcadDocument { }
+
+    public interface AcadDocuments : IAcadDocuments { }
+
+    public interface IAcadApplication
+    {
+        bool Visible { get; set; }
+        AcadDocuments Documents { get; }
+        /// <summary>The main window; 0 when there is none.</summary>
+        int HWND { get; }
+        /// <summary>A string[] of the loaded modules.</summary>
+        object ListArx();
+        object GetInterfaceObject(string progId);
+    }
+
+    public interface AcadApplication : IAcadApplication { }
 }
 
 #pragma warning restore 1591

@@ -1,4 +1,7 @@
+// Stand-in for the CAD system's Civil 3D COM automation (no CAD program here): the land
+// interfaces and enums; LandObjects.cs implements them in memory.
 using System;
+using System.Collections;
 using System.Runtime.InteropServices;
 
 using Autodesk.AutoCAD.Interop;
@@ -14,7 +17,7 @@ namespace Autodesk.AECC.Interop.Land
     /// COM interop enum; the values must match the type library numbers, so members must not be
     /// reordered or renumbered.
     /// </summary>
-    [Guid("E9320219-0064-4186-8DF9-3D5372B7DC57"), TypeIdentifier("E932008F-0064-4186-8DF9-3D5372B7DC57", "Autodesk.AECC.Interop.Land.AeccAnchorLocationType")]
+    [Guid("E9320219-0064-4186-8DF9-3D5372B7DC57")]
     public enum AeccAnchorLocationType
     {
         aeccAnchorTopLeft = 0,
@@ -73,38 +76,44 @@ namespace Autodesk.AECC.Interop.Land
         aeccBandAnchorSegmentEndAndBandBotLoc = 50,
         aeccBandAnchorSegmentStartLoc = 0x33,
         aeccBandAnchorSegmentMidLoc = 0x34,
-        aeccBandAnchorSegmentEndLoc = 0x35
+        aeccBandAnchorSegmentEndLoc = 0x35,
+        // The names the 2012 plug-in uses, on the values of the same meaning.
+        aeccTopLeft = aeccAnchorTopLeft,
+        aeccCenterLeft = aeccAnchorMiddleLeft,
+        aeccBottomLeft = aeccAnchorBottomLeft
     }
 
     /// <summary>
     /// COM interop enum for how a marker is drawn; values must match the type library.
     /// </summary>
-    [Guid("E932023A-0064-4186-8DF9-3D5372B7DC57"), TypeIdentifier("E932008F-0064-4186-8DF9-3D5372B7DC57", "Autodesk.AECC.Interop.Land.AeccMarkerDisplayType")]
+    [Guid("E932023A-0064-4186-8DF9-3D5372B7DC57")]
     public enum AeccMarkerDisplayType
     {
         aeccUsePointForMarker = 0,
         aeccUseCustomMarker = 1,
         aeccUseSymbolForMarker = 2,
         aeccUseVerticalLineForMarker = 3,
+        aeccMarkerDisplayBlock = aeccUseSymbolForMarker,
     }
 
     /// <summary>
     /// COM interop enum for how marker size is measured; values must match the type library.
     /// </summary>
-    [Guid("E9320239-0064-4186-8DF9-3D5372B7DC57"), TypeIdentifier("E932008F-0064-4186-8DF9-3D5372B7DC57", "Autodesk.AECC.Interop.Land.AeccMarkerSizeType")]
+    [Guid("E9320239-0064-4186-8DF9-3D5372B7DC57")]
     public enum AeccMarkerSizeType
     {
         aeccDrawingScale = 0,
         aeccRelativeToScreen = 1,
         aeccAbsoluteUnits = 2,
         aeccFixedScale = 3,
+        aeccMarkerSizeTypeDatabaseUnits = aeccAbsoluteUnits,
     }
 
     /// <summary>
     /// COM interop enum for nine text attachment points, numbered across rows from top left to
     /// bottom right.
     /// </summary>
-    [Guid("E932021A-0064-4186-8DF9-3D5372B7DC57"), TypeIdentifier("E932008F-0064-4186-8DF9-3D5372B7DC57", "Autodesk.AECC.Interop.Land.AeccTextAttachmentType")]
+    [Guid("E932021A-0064-4186-8DF9-3D5372B7DC57")]
     public enum AeccTextAttachmentType
     {
         aeccAttachTextTopLeft = 0,
@@ -116,17 +125,226 @@ namespace Autodesk.AECC.Interop.Land
         aeccAttachTextBottomLeft = 6,
         aeccAttachTextBottomCenter = 7,
         aeccAttachTextBottomRight = 8,
+        aeccTextRightBottom = aeccAttachTextBottomRight,
+        aeccTextLeftMiddleLine = aeccAttachTextMiddleLeft,
+        aeccTextBottomLine = aeccAttachTextBottomLeft,
     }
 
     /// <summary>
-    /// Local COM interface type; only members listed here can be called, and DispId 19 must match
-    /// the library's dispatch id.
+    /// COM interface of the Civil database; DispIds 10000621 and 19 must match the library's
+    /// dispatch ids.
     /// </summary>
-    [ComImport, Guid("E932003A-0064-4186-8DF9-3D5372B7DC57"), TypeIdentifier]
+    [Guid("E932003A-0064-4186-8DF9-3D5372B7DC57")]
     public interface IAeccDatabase : Aec.IAecBaseDatabase, Aec.IAecDatabase, AcadCommon.IAcadDatabase
     {
+        AeccPoints Points { [DispId(10000621)] [return: MarshalAs(UnmanagedType.Interface)] get; }
+
+        /// <summary>
+        /// Takes the int ObjectID of a Civil object and returns the object, which callers cast.
+        /// </summary>
         [return: MarshalAs(UnmanagedType.IDispatch)]
         [DispId(19)]
         object ObjectIdToObject([In] int ObjectID);
+    }
+
+    public interface AeccPoint
+    {
+        int ObjectID { get; }
+        int Number { get; }
+        string Name { get; set; }
+        string Description { get; set; }
+        /// <summary>Setting a name that is no layer of the drawing throws.</summary>
+        string Layer { get; set; }
+        double Easting { get; }
+        double Northing { get; }
+        double Elevation { get; }
+        AeccPointStyle Style { get; set; }
+        AeccLabelStyle LabelStyle { get; set; }
+    }
+
+    public interface AeccPoints : IEnumerable
+    {
+        /// <summary>
+        /// location is a double[3] {easting, northing, elevation}; the point gets the next number.
+        /// </summary>
+        AeccPoint Add(object location);
+    }
+
+    public interface AeccPointGroupQueryBuilder
+    {
+        /// <summary>Point numbers and ranges, comma-separated: "3,7,12" or "100-250".</summary>
+        string IncludeNumbers { get; set; }
+    }
+
+    public interface AeccPointGroup
+    {
+        int ObjectID { get; }
+        string Name { get; }
+        int PointCount { get; }
+        AeccPointGroupQueryBuilder QueryBuilder { get; }
+    }
+
+    public interface AeccPointGroups : IEnumerable
+    {
+        AeccPointGroup Add(string name);
+    }
+
+    public interface AeccPointStyle
+    {
+        AeccMarkerDisplayType MarkerType { get; set; }
+        string MarkerSymbolName { get; set; }
+        AeccMarkerSizeType MarkerSizeType { get; set; }
+        double MarkerSize { get; set; }
+    }
+
+    /// <summary>Add throws for a name in use.</summary>
+    public interface AeccPointStyles
+    {
+        AeccPointStyle Add(string name);
+    }
+
+    public interface AeccLabelPropertyString { string Value { get; set; } }
+    public interface AeccLabelPropertyAnchor { AeccAnchorLocationType Value { get; set; } }
+    public interface AeccLabelPropertyTextAttachment { AeccTextAttachmentType Value { get; set; } }
+    public interface AeccLabelPropertyDouble { double Value { get; set; } }
+    public interface AeccLabelPropertyColor { int Value { get; set; } }
+
+    public interface AeccLabelStyleBorderStyle
+    {
+        AeccLabelPropertyDouble Gap { get; }
+    }
+
+    public interface AeccLabelStyleTextComponent
+    {
+        AeccLabelPropertyString Contents { get; }
+        AeccLabelPropertyAnchor AnchorPoint { get; }
+        AeccLabelPropertyTextAttachment Attachment { get; }
+        AeccLabelPropertyDouble Height { get; }
+        AeccLabelPropertyColor Color { get; }
+        AeccLabelStyleBorderStyle BorderStyle { get; }
+    }
+
+    public interface AeccLabelStyleTextComponents
+    {
+        int Count { get; }
+        void Remove(object index);
+        AeccLabelStyleTextComponent Add(string name);
+    }
+
+    public interface AeccLabelStyle
+    {
+        AeccLabelStyleTextComponents TextComponents { get; }
+    }
+
+    /// <summary>Add throws for a name in use.</summary>
+    public interface AeccLabelStyles
+    {
+        AeccLabelStyle Add(string name);
+    }
+
+    public interface AeccSettingsUnitZone { double DrawingScale { get; } }
+    public interface AeccSettingsDrawing { AeccSettingsUnitZone UnitZoneSettings { get; } }
+    public interface AeccSettingsRoot { AeccSettingsDrawing DrawingSettings { get; } }
+
+    public interface IAeccDisplayStyle { bool Visible { get; set; } }
+    public interface AeccDisplayStyle : IAeccDisplayStyle { }
+
+    public interface AeccSurfaceTriangleStyle { AeccDisplayStyle DisplayStylePlan { get; } }
+    public interface AeccSurfacePointStyle { AeccDisplayStyle DisplayStylePlan { get; } }
+    public interface AeccSurfaceGridStyle { AeccDisplayStyle DisplayStylePlan { get; } }
+    public interface AeccSurfaceDirectionStyle { AeccDisplayStyle DisplayStylePlan { get; } }
+    public interface AeccSurfaceElevationStyle { AeccDisplayStyle DisplayStylePlan { get; } }
+    public interface AeccSurfaceSlopeStyle { AeccDisplayStyle DisplayStylePlan { get; } }
+    public interface AeccSurfaceSlopeArrowStyle { AeccDisplayStyle DisplayStylePlan { get; } }
+    public interface AeccSurfaceWatershedStyle { AeccDisplayStyle DisplayStylePlan { get; } }
+
+    public interface AeccSurfaceBoundaryStyle
+    {
+        AeccDisplayStyle DisplayStylePlan { get; }
+        bool DisplayExteriorBoundaries { get; set; }
+        bool DisplayInteriorBoundaries { get; set; }
+    }
+
+    public interface AeccSurfaceContourStyle
+    {
+        AeccDisplayStyle MajorContourDisplayStylePlan { get; }
+        AeccDisplayStyle MinorContourDisplayStylePlan { get; }
+        AeccDisplayStyle UserContourDisplayStylePlan { get; }
+    }
+
+    public interface IAeccSurfaceStyle
+    {
+        AeccSurfaceTriangleStyle TriangleStyle { get; }
+        AeccSurfaceBoundaryStyle BoundaryStyle { get; }
+        AeccSurfaceContourStyle ContourStyle { get; }
+        AeccSurfacePointStyle PointStyle { get; }
+        AeccSurfaceGridStyle GridStyle { get; }
+        AeccSurfaceDirectionStyle DirectionStyle { get; }
+        AeccSurfaceElevationStyle ElevationStyle { get; }
+        AeccSurfaceSlopeStyle SlopeStyle { get; }
+        AeccSurfaceSlopeArrowStyle SlopeArrowStyle { get; }
+        AeccSurfaceWatershedStyle WatershedStyle { get; }
+    }
+
+    public interface AeccSurfaceStyle : IAeccSurfaceStyle { }
+
+    /// <summary>The indexer throws for a missing name, Add for a name in use.</summary>
+    public interface AeccSurfaceStyles
+    {
+        AeccSurfaceStyle this[object index] { get; }
+        AeccSurfaceStyle Add(string name);
+    }
+
+    public interface AeccTinCreationData
+    {
+        string Name { get; set; }
+        string Layer { get; set; }
+        string BaseLayer { get; set; }
+        string Description { get; set; }
+        /// <summary>The name of a surface style.</summary>
+        string Style { get; set; }
+    }
+
+    public class AeccTinCreationDataClass : AeccTinCreationData
+    {
+        public string Name { get; set; }
+        public string Layer { get; set; }
+        public string BaseLayer { get; set; }
+        public string Description { get; set; }
+        public string Style { get; set; }
+    }
+
+    public interface AeccTinDefinitionProperties
+    {
+        bool UseAddPoint { get; set; }
+        bool UsePointGroups { get; set; }
+    }
+
+    public interface AeccSurfacePointGroups
+    {
+        void Add(AeccPointGroup group);
+    }
+
+    public interface AeccSurface
+    {
+        int ObjectID { get; }
+        string Name { get; }
+        string Layer { get; }
+    }
+
+    public interface AeccTinSurface : AeccSurface
+    {
+        AeccTinDefinitionProperties DefinitionProperties { get; }
+        AeccSurfacePointGroups PointGroups { get; }
+        /// <summary>Rebuilds the triangles from the points of the attached point groups.</summary>
+        void Update();
+        /// <summary>A double[] of triangle corners, x, y and z each, 9 values a triangle.</summary>
+        object OutputTriangles { get; }
+        AcadAcCmColor TrueColor { get; }
+    }
+
+    public interface AeccSurfaces : IEnumerable
+    {
+        AeccTinSurface AddTinSurface(AeccTinCreationData data);
     }
 }

@@ -1,3 +1,5 @@
+// Stand-in for the CAD system's Civil 3D COM automation (no CAD program here): the land
+// application and document interfaces, and the application object that GetInterfaceObject creates.
 using System;
 using System.Runtime.InteropServices;
 
@@ -12,11 +14,10 @@ using Autodesk.AECC.Interop.Land;
 namespace Autodesk.AECC.Interop.UiLand
 {
     /// <summary>
-    /// Local COM interface for the Civil document; each DispId must match the type library or
+    /// COM interface for the Civil document; each DispId must match the type library or
     /// late-bound calls reach the wrong member.
     /// </summary>
-    [Guid("E9330004-0064-4186-8DF9-3D5372B7DC57"), TypeIdentifier]
-    [ComImport]
+    [Guid("E9330004-0064-4186-8DF9-3D5372B7DC57")]
     public interface IAeccDocument : AecBase.IAecBaseDocument, AecBase.IAecDocument, Autodesk.AutoCAD.Interop.IAcadDocument, Autodesk.AutoCAD.Interop.Common.IAcadDatabase
     {
         [DispId(30000021)]
@@ -40,4 +41,48 @@ namespace Autodesk.AECC.Interop.UiLand
         [DispId(30000062)]
         AeccSettingsRoot Settings { [DispId(30000062)][return: MarshalAs(UnmanagedType.Interface)] get; }
     }
+
+    public interface AeccDocument : IAeccDocument { }
+
+    public interface IAeccApplication
+    {
+        AcadDocument ActiveDocument { get; }
+        void ZoomExtents();
+    }
+
+    public interface AeccApplication : IAeccApplication { }
+
+    /// <summary>
+    /// The land application: a view of the active drawing of the one CAD session.
+    /// </summary>
+    [ProgId("AeccXUiLand.AeccApplication.9.0")]
+    internal class AeccApplicationClass : AeccApplication
+    {
+        public AcadDocument ActiveDocument
+        {
+            get { return Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument?.AcadDocument; }
+        }
+
+        public void ZoomExtents() { }
+    }
+}
+
+namespace Autodesk.AECC.Interop.UiRoadway
+{
+    public interface AeccRoadwayApplication { }
+
+    [ProgId("AeccXUiRoadway.AeccRoadwayApplication.9.0")]
+    internal class AeccRoadwayApplicationClass : AeccRoadwayApplication { }
+}
+
+namespace Autodesk.AEC.Interop.Base
+{
+    public interface IAecBaseDatabase { }
+    public interface IAecDatabase { }
+}
+
+namespace Autodesk.AEC.Interop.UIBase
+{
+    public interface IAecBaseDocument { }
+    public interface IAecDocument { }
 }
