@@ -57,10 +57,9 @@ namespace Magnet.BasicServices.Proxy.WCF
         public virtual String GetConfigFile()
         {
             // The configuration file sits next to this assembly and is named after it with
-            // ".config" appended, for example "Proxy.dll" becomes "Proxy.dll.config". CodeBase is
-            // a URI, not a plain path.
-            String CfgFile = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().GetName().CodeBase);
-            String CfgName = Path.GetFileName(Assembly.GetExecutingAssembly().GetName().CodeBase);
+            // ".config" appended, for example "Proxy.dll" becomes "Proxy.dll.config".
+            String CfgFile = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            String CfgName = Path.GetFileName(Assembly.GetExecutingAssembly().Location);
             return Path.Combine(CfgFile, CfgName) + ".config";
         }
 
