@@ -14,7 +14,7 @@ namespace Magnet.BasicServices.Proxy.WCF
     {
         /// <summary>
         /// The transport keeps the send timeout as an int of milliseconds, so a longer one (such
-        /// as TimeSpan.MaxValue) is cut to this when the factory opens.
+        /// as TimeSpan.MaxValue) is cut to this when a channel is made.
         /// </summary>
         private static readonly TimeSpan MaxSendTimeout = TimeSpan.FromDays(24);
 
@@ -56,11 +56,15 @@ namespace Magnet.BasicServices.Proxy.WCF
             return binding;
         }
 
-        protected override void OnOpening()
+        /// <summary>
+        /// Each channel gets a factory of its own: under Mono, aborting a channel also aborts the
+        /// factory that made it, which would fail every later call through a shared one.
+        /// </summary>
+        public override T CreateChannel(EndpointAddress address, Uri via)
         {
             if (Endpoint.Binding.SendTimeout > MaxSendTimeout)
                 Endpoint.Binding.SendTimeout = MaxSendTimeout;
-            base.OnOpening();
+            return new ChannelFactory<T>(Endpoint.Binding, address).CreateChannel(address, via);
         }
     }
 }
