@@ -186,7 +186,15 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
     public sealed class LinetypeTable : SymbolTable { }
 
-    public class LayerTableRecord : SymbolTableRecord, AcadLayer { }
+    /// <summary>A new layer is white, on, thawed, with no linetype set and the default weight.</summary>
+    public class LayerTableRecord : SymbolTableRecord, AcadLayer
+    {
+        public Colors.Color Color { get; set; } = Colors.Color.FromColorIndex(Colors.ColorMethod.ByAci, 7);
+        public ObjectId LinetypeObjectId { get; set; }
+        public LineWeight LineWeight { get; set; } = LineWeight.ByLineWeightDefault;
+        public bool IsOff { get; set; }
+        public bool IsFrozen { get; set; }
+    }
 
     public class TextStyleTableRecord : SymbolTableRecord { }
 

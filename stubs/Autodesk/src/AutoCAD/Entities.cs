@@ -71,6 +71,13 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public Point3d Position { get; set; }
     }
 
+    public class Line : Curve
+    {
+        public Line(Point3d startPoint, Point3d endPoint) { StartPoint = startPoint; EndPoint = endPoint; }
+        public Point3d StartPoint { get; set; }
+        public Point3d EndPoint { get; set; }
+    }
+
     public class Circle : Curve
     {
         public Circle(Point3d center, Vector3d normal, double radius) { Center = center; Radius = radius; }
