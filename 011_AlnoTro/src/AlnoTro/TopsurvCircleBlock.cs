@@ -27,7 +27,7 @@ namespace AlnoTro
             Transaction transaction = session.CurrentTransaction;
 
             Autodesk.AutoCAD.Interop.Common.AcadDatabase iAcadDatabase = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)database.AcadDatabase;
-            Autodesk.AutoCAD.Interop.Common.AcadBlocks iAcadBlocks = iAcadDatabase.ModelSpace;
+            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadBlocks = iAcadDatabase.ModelSpace;
 
             // Survey order is north/east/height, but AutoCAD X is east and Y is north, so e and n
             // are swapped into X and Y here.
@@ -49,7 +49,7 @@ namespace AlnoTro
             Vector3d vec = new Vector3d(0, 0, 1);
             // The circle sits at the block origin in block coordinates, with its normal along +Z
             // so it lies flat in the XY plane.
-            Curve curve = new Circle(position, vec, radius);
+            Curve curve = new Autodesk.AutoCAD.DatabaseServices.Circle(position, vec, radius);
             curve.SetDatabaseDefaults();
             ObjectId circleId = blockTableRecord.AppendEntity(curve);
             transaction.AddNewlyCreatedDBObject(curve, true);

@@ -9,7 +9,6 @@ using acAp = Autodesk.AutoCAD.ApplicationServices;
 using acGe = Autodesk.AutoCAD.Geometry;
 
 using acBr = Autodesk.AutoCAD.BoundaryRepresentation;
-using Utils;
 using Autodesk.Civil.DataShortcuts;
 using Autodesk.Civil.DatabaseServices;
 using AeccLandLib;
