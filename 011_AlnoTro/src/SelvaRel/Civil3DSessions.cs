@@ -217,9 +217,8 @@ namespace SelvaRel
 
 			Civil3DSession session = GetSession(handle);
             session.Uninitialize();
-            // Removing shifts later sessions down one slot, so handles issued after this one then
-            // point at a different session.
-            Sessions.RemoveAt(handle);
+            // The slot is emptied, not removed, so handles issued after this one keep their session.
+            Sessions[handle] = null;
         }
 
         public static void OpenDocumentLock(int handle)

@@ -31,7 +31,7 @@ namespace SelvaRel
 			Civil3DSession session = new Civil3DSession();
 			session.Initialize(documentName);
 			Sessions.Add(session);
-			// Handles are indexes, so they stay valid only while no earlier session is removed.
+			// Handles are indexes; a closed session leaves its slot empty.
 			return (Sessions.Count - 1);	// return absolute handle
 		}
 
@@ -44,9 +44,8 @@ namespace SelvaRel
 
 			Civil3DSession sess = GetSession(handle);
 			sess.Uninitialize();
-			// RemoveAt shifts later sessions down one index, so handles issued after this one then
-			// refer to different sessions.
-			Sessions.RemoveAt(handle);
+			// The slot is emptied, not removed, so handles issued after this one keep their session.
+			Sessions[handle] = null;
 		}
 
 		/// open document lock
@@ -93,10 +92,10 @@ namespace SelvaRel
 	/// Implementation of COM visible plugin.
 	/// This is a service component that implements ISelvatroToCivil3DConnectSession.
 	/// A client application gets a new CSelvatroToCivil3DConnectSessionImpl2013 object
-	/// by calling Marshal.BindToMoniker("new:MelvaDex.CSelvatroToCivil3DConnectSessionImpl2013").
+	/// by calling Marshal.BindToMoniker("new:SelvaRel2013.CSelvatroToCivil3DConnectSessionImpl2013").
 	[Guid("3786F76A-A9B4-4a95-995D-DD63C3541EEB")]
 	[ComVisible(true)]
-	[ProgId("MelvaDex.CSelvatroToCivil3DConnectSessionImpl2013")]
+	[ProgId("SelvaRel2013.CSelvatroToCivil3DConnectSessionImpl2013")]
 	public class CSelvatroToCivil3DConnectSessionImpl2013 : ServicedComponent, ISelvatroToCivil3DConnectSession
 	{
 		/// Create a new session object and return handle.

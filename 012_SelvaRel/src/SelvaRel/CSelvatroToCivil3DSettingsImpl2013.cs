@@ -7,7 +7,7 @@ namespace SelvaRel
 	/// Implementation of the COM visible settings component.
 	[Guid("249EB672-0558-43df-A27F-EEDBA486D81E")]
 	[ComVisible(true)]
-	[ProgId("MelvaDex.CSelvatroToCivil3DSettingsImpl2013")]
+	[ProgId("SelvaRel2013.CSelvatroToCivil3DSettingsImpl2013")]
 	public class CSelvatroToCivil3DSettingsImpl2013 : ServicedComponent, ISelvatroToCivil3DSettings
 	{
 		public void Settings_SetDistanceUnits(int hSession, int units)
