@@ -262,12 +262,12 @@ namespace AlnoTro {
             }
             public double N {
                 get {
-                    return m_Position.X;
+                    return m_Position.Y;
                 }
             }
             public double E {
                 get {
-                    return m_Position.Y;
+                    return m_Position.X;
                 }
             }
             public double H {
@@ -284,7 +284,7 @@ namespace AlnoTro {
             Civil3DSession civil3d_session = Civil3DSessions.GetSession(hSession);
 
             ADB.Database db = civil3d_session.CurrentDatabase;
-            AECCUI.IAeccDocument doc = civil3d_session.CurrentDocument;
+            Autodesk.AutoCAD.ApplicationServices.Document doc = civil3d_session.CurrentDocument;
             ADB.Transaction trans = civil3d_session.CurrentTransaction;
 
             // Get the block table
@@ -318,7 +318,7 @@ namespace AlnoTro {
             Civil3DSession civil3d_session = Civil3DSessions.GetSession(hSession);
 
             ADB.Database db = civil3d_session.CurrentDatabase;
-            AECCUI.IAeccDocument doc = civil3d_session.CurrentDocument;
+            Autodesk.AutoCAD.ApplicationServices.Document doc = civil3d_session.CurrentDocument;
             ADB.Transaction trans = civil3d_session.CurrentTransaction;
 
             // Get the block table
@@ -402,7 +402,7 @@ namespace AlnoTro {
 
             Civil3DSession civil3d_session = Civil3DSessions.GetSession(hSession);
             ADB.Database db = civil3d_session.CurrentDatabase;
-            AECCUI.IAeccDocument doc = civil3d_session.CurrentDocument;
+            Autodesk.AutoCAD.ApplicationServices.Document doc = civil3d_session.CurrentDocument;
             ADB.Transaction trans = civil3d_session.CurrentTransaction;
 
             ArrayList list = new ArrayList();
@@ -459,9 +459,9 @@ namespace AlnoTro {
 
             name = arc_it.Name;
             layer_name = arc_it.Layer;
-            // Center X is reported as the north value and Y as the east value.
-            center_n = arc_it.Center.X;
-            center_e = arc_it.Center.Y;
+            // Center Y is reported as the north value and X as the east value.
+            center_n = arc_it.Center.Y;
+            center_e = arc_it.Center.X;
             center_h = arc_it.Center.Z;
             start_angle = arc_it.StartAngle;
             end_angle = arc_it.EndAngle;
@@ -517,8 +517,8 @@ namespace AlnoTro {
                 m_StartAngle = arc.StartAngle;
                 m_EndAngle = arc.EndAngle;
                 m_Radius = arc.Radius;
-                // The color is read as its ARGB integer value.
-                m_Color = arc.Color.ColorValue.ToArgb();
+                // The color is read back as the Win32 colour that Create takes.
+                m_Color = WelneNix.Conversions.ConvertFromSystemColor(arc.Color.ColorValue);
                 m_Style = 0;
                 m_Width = 0;
             }
@@ -577,7 +577,7 @@ namespace AlnoTro {
 
             Civil3DSession civil3d_session = Civil3DSessions.GetSession(hSession);
             ADB.Database db = civil3d_session.CurrentDatabase;
-            AECCUI.IAeccDocument doc = civil3d_session.CurrentDocument;
+            Autodesk.AutoCAD.ApplicationServices.Document doc = civil3d_session.CurrentDocument;
             ADB.Transaction trans = civil3d_session.CurrentTransaction;
 
             SelvaRel.GlobalSettings params0 = civil3d_session.CurrentGlobalSettings;
@@ -628,16 +628,16 @@ namespace AlnoTro {
 
         static public long CreateAttributeDefinition(int hSession, long hBlock, InfoLayer info_layer, string code_name) {
 
-            // The attribute value starts empty and is always visible. The row index and layer come
-            // from the info layer.
-            return CreateAttributeDefinition(hSession, hBlock, info_layer.AttrName, info_layer.AttrTag, "", info_layer.GenerateLayerName(code_name), info_layer.Index, true); 
+            // The attribute value starts empty and is always visible. The row index, and the layer
+            // and tag for the code, come from the info layer.
+            return CreateAttributeDefinition(hSession, hBlock, info_layer.AttrName, info_layer.GenerateAttributeTag(code_name), "", info_layer.GenerateLayerName(code_name), info_layer.Index, true); 
         }
 
         static public long CreateAttribute(int hSession, long hBlockReference, long hAttributeDefinition, string attr_tag, string attr_value, double n, double e, double h) {
 
             Civil3DSession civil3d_session = Civil3DSessions.GetSession(hSession);
             ADB.Database db = civil3d_session.CurrentDatabase;
-            AECCUI.IAeccDocument doc = civil3d_session.CurrentDocument;
+            Autodesk.AutoCAD.ApplicationServices.Document doc = civil3d_session.CurrentDocument;
             ADB.Transaction trans = civil3d_session.CurrentTransaction;
 
             // This point is never used. The position is taken from the definition below.

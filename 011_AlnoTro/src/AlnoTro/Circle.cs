@@ -255,10 +255,9 @@ namespace AlnoTro
          name = ir.Name;
          layer_name = ir.Layer;
 
-         // The stored centre is X = easting, Y = northing, yet it is returned as center_n = X and
-         // center_e = Y, the reverse of what Create took in.
-         center_n = ir.Center.X;
-         center_e = ir.Center.Y;
+         // The stored centre is X = easting, Y = northing, as Create took them in.
+         center_n = ir.Center.Y;
+         center_e = ir.Center.X;
          center_h = ir.Center.Z;
 
          radius = ir.Radius;
@@ -304,9 +303,9 @@ namespace AlnoTro
             m_Center = new CoordPoint(circle.Center.TransformBy( transform ));
             m_Radius = circle.Radius;
 
-            // The colour is stored as packed ARGB from the resolved colour value, not as a colour
-            // index or a ByLayer flag.
-            m_Color = circle.Color.ColorValue.ToArgb();
+            // The colour is stored as the Win32 colour of the resolved colour value, not as a
+            // colour index or a ByLayer flag.
+            m_Color = Conversions.ConvertFromSystemColor(circle.Color.ColorValue);
             m_Style = 0;
             m_Width = 0;
          }

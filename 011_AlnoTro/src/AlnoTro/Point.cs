@@ -215,12 +215,12 @@ namespace AlnoTro
 
             public Double N
             {
-                get { return m_Position.X; }
+                get { return m_Position.Y; }
             }
 
             public Double E
             {
-                get { return m_Position.Y; }
+                get { return m_Position.X; }
             }
 
             public Double H
@@ -443,8 +443,8 @@ namespace AlnoTro
             // a face record uses for the same vertex.
             PolyFaceMesh.InternalRepresentation.Vertex vertex = polyface.Vertices[vertex_id];
 
-            n = vertex.Position.X;
-            e = vertex.Position.Y;
+            n = vertex.Position.Y;
+            e = vertex.Position.X;
             h = vertex.Position.Z;
         }
 
@@ -695,8 +695,8 @@ namespace AlnoTro
 
             CoordPoint position = obj.GetVertexAt(vertex_id);
 
-            n = position.X;
-            e = position.Y;
+            n = position.Y;
+            e = position.X;
             h = position.Z;
         }
 

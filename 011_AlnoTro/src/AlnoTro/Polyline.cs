@@ -500,9 +500,9 @@ namespace AlnoTro
 					m_Vertices.Add(vtx);
 				}
 
-				// Colour is stored as ARGB from the resolved colour value, not as an index or
-				// ByLayer flag.
-				m_Color = pl.Color.ColorValue.ToArgb();
+				// Colour is stored as the Win32 colour of the resolved colour value, not as an
+				// index or ByLayer flag.
+				m_Color = Conversions.ConvertFromSystemColor(pl.Color.ColorValue);
 				m_Style = 0;
 				m_Width = 0;
 
@@ -525,7 +525,7 @@ namespace AlnoTro
 					m_Vertices.Add(vtx);
 				}
 
-				m_Color = pl3d.Color.ColorValue.ToArgb();
+				m_Color = Conversions.ConvertFromSystemColor(pl3d.Color.ColorValue);
 				m_Style = 0;
 				m_Width = 0;
 

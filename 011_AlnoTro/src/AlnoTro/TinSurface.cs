@@ -378,10 +378,9 @@ namespace AlnoTro
             InternalRepresentation line = session.TinSurfaces.Get(handle);
             InternalRepresentation.Vertex vertex = line.Vertices[vertex_id];
 
-            // X is returned as n and Y as e, the opposite pairing to the one Text.Write uses when
-            // placing labels.
-            n = vertex.Position.X;
-            e = vertex.Position.Y;
+            // Y is returned as n and X as e, the pairing Text.Write uses when placing labels.
+            n = vertex.Position.Y;
+            e = vertex.Position.X;
             h = vertex.Position.Z;
         }
     }
