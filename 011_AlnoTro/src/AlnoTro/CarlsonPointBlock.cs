@@ -24,8 +24,7 @@ namespace AlnoTro
       /// </summary>
       public static void CreateDefinitions( int hSession )
       {
-         // Each call adds a new "Carlson Point Block" record to the block table, so a second call
-         // on the same drawing collides with the existing name.
+         // A drawing that already has the "Carlson Point Block" record keeps it.
          BlockDefinition = CreateBlockDefinition( hSession );
       }
 
@@ -129,6 +128,8 @@ namespace AlnoTro
          BlockTable table = (BlockTable)trans.GetObject(db.BlockTableId, OpenMode.ForWrite);
          
          // You cannot create two block definitions that use the same name
+         if( table.Has( "Carlson Point Block" ) )
+            return WelneNix.DatabaseServices.ObjectIdToHandle( table["Carlson Point Block"] );
          BlockTableRecord block = new BlockTableRecord();
          block.Name = "Carlson Point Block";
          block.Origin = position;
@@ -180,12 +181,12 @@ namespace AlnoTro
          }
          catch
          {
-            // iterate through the block table to find them 
+            // iterate through the block definition to find them 
             BlockTable bt = (BlockTable)trans.GetObject( db.BlockTableId, OpenMode.ForWrite );
             BlockTableRecord msr = trans.GetObject(bt[BlockTableRecord.ModelSpace], OpenMode.ForRead) as BlockTableRecord;
-            // The scan walks the block table's own entries rather than the model space record
-            // fetched above. When nothing matches, control falls through to creation.
-            foreach( ObjectId id in bt )
+            // The scan walks the Carlson point block definition, which holds the attribute
+            // definitions. When nothing matches, control falls through to creation.
+            foreach( ObjectId id in (BlockTableRecord)trans.GetObject( WelneNix.DatabaseServices.HandleToObjectId( BlockDefinition, db ), OpenMode.ForRead ) )
             {
                DBObject obj = trans.GetObject( id, OpenMode.ForRead );
                if( obj is AttributeDefinition )

@@ -28,7 +28,7 @@ namespace AlnoTro
             GlobalSettings global_settings = session.CurrentGlobalSettings;
 
             Autodesk.AutoCAD.Interop.Common.AcadDatabase iAcadDatabase = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)database.AcadDatabase;
-            Autodesk.AutoCAD.Interop.Common.AcadBlocks iAcadBlocks = iAcadDatabase.ModelSpace;
+            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadBlocks = iAcadDatabase.ModelSpace;
 
             // X is east and Y is north, so e and n are swapped from their parameter order.
             double[] point = new double[3];
@@ -68,11 +68,12 @@ namespace AlnoTro
 
             Point3d text_position = new Point3d(text_pos);
 
+            // The layer is created before the text is put on it by name.
+            ObjectId layer = DatabaseServices.CreateOrReturnLayer(layer_name, database, transaction);
+
             MText text_stat = new MText();
             text_stat.SetDatabaseDefaults();
             text_stat.Location = text_position;
-            // The text is set by layer name before CreateOrReturnLayer runs below, so the layer
-            // must already exist when this line runs.
             text_stat.Layer = layer_name;
             text_stat.Contents = name;
             text_stat.TextHeight = global_settings.TextSize;
@@ -95,7 +96,6 @@ namespace AlnoTro
             btr.AppendEntity(blockReference);
             transaction.AddNewlyCreatedDBObject(blockReference, true);
 
-            ObjectId layer = DatabaseServices.CreateOrReturnLayer(layer_name, database, transaction);
             blockReference.LayerId = layer;
 
             return DatabaseServices.ObjectIdToHandle(blockReference.ObjectId);

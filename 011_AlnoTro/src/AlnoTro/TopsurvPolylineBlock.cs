@@ -26,7 +26,7 @@ namespace AlnoTro
             Transaction transaction = session.CurrentTransaction;
 
             Autodesk.AutoCAD.Interop.Common.AcadDatabase iAcadDatabase = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)database.AcadDatabase;
-            Autodesk.AutoCAD.Interop.Common.AcadBlocks iAcadBlocks = iAcadDatabase.ModelSpace;
+            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadBlocks = iAcadDatabase.ModelSpace;
 
             // X is east and Y is north, so e and n are swapped.
             double[] point = new double[3];
@@ -100,7 +100,7 @@ namespace AlnoTro
             SelvaRel.GlobalSettings global_settings = session.CurrentGlobalSettings;
 
             Autodesk.AutoCAD.Interop.Common.AcadDatabase iAcadDatabase = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)database.AcadDatabase;
-            Autodesk.AutoCAD.Interop.Common.AcadBlocks iAcadBlocks = iAcadDatabase.ModelSpace;
+            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadBlocks = iAcadDatabase.ModelSpace;
 
             // X is east and Y is north, so e and n are swapped.
             double[] point = new double[3];
@@ -145,11 +145,12 @@ namespace AlnoTro
 
             Point3d text_position = new Point3d(text_pos);
 
+            // The layer is created before the text is put on it by name.
+            ObjectId layer = DatabaseServices.CreateOrReturnLayer(layer_name, database, transaction);
+
             MText text_stat = new MText();
             text_stat.SetDatabaseDefaults();
             text_stat.Location = text_position;
-            // The layer is set by name before CreateOrReturnLayer runs below, so layer_name must
-            // already exist here.
             text_stat.Layer = layer_name;
             text_stat.Contents = name;
             text_stat.TextHeight = global_settings.TextSize;
@@ -167,7 +168,6 @@ namespace AlnoTro
             btr.AppendEntity(blockReference);
             transaction.AddNewlyCreatedDBObject(blockReference, true);
 
-            ObjectId layer = DatabaseServices.CreateOrReturnLayer(layer_name, database, transaction);
             blockReference.LayerId = layer;
 
             // A negative color means ByLayer; zero or more is treated as a Win32 colour value.

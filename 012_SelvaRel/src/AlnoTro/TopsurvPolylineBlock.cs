@@ -122,11 +122,13 @@ namespace AlnoTro
             Autodesk.AutoCAD.DatabaseServices.ObjectId poly = cb_record.AppendEntity(curve);
             appTransaction.AddNewlyCreatedDBObject(curve, true);
 
+            // MText.Layer is set by name and throws if the layer does not exist yet, so the layer
+            // is created first.
+            Autodesk.AutoCAD.DatabaseServices.ObjectId layer_id = DatabaseServices.CreateOrReturnLayer(layer_name, appDatabase, appTransaction);
+
             Autodesk.AutoCAD.DatabaseServices.MText text = new Autodesk.AutoCAD.DatabaseServices.MText();
             text.SetDatabaseDefaults();
             text.Location = origin2;
-            // MText.Layer is set by name and throws if the layer does not exist yet;
-            // CreateOrReturnLayer runs later, so the layer must already exist here.
             text.Layer = layer_name;
             text.Contents = name;
             text.TextHeight = globalSettings.TextSize;
@@ -139,7 +141,6 @@ namespace AlnoTro
             model_space_record.AppendEntity(b_reference);
             appTransaction.AddNewlyCreatedDBObject(b_reference, true);
 
-            Autodesk.AutoCAD.DatabaseServices.ObjectId layer_id = DatabaseServices.CreateOrReturnLayer(layer_name, appDatabase, appTransaction);
             b_reference.LayerId = layer_id;
 
             // Zero or more is read as a Win32 colour value and converted to a true colour.
