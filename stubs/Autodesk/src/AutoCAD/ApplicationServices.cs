@@ -96,7 +96,10 @@ namespace Autodesk.AutoCAD.ApplicationServices
         }
 
         internal readonly AcadDocument AcadDocument;
-        public string Name { get; }
+        /// <summary>The document's COM object, an AcadDocument.</summary>
+        public object AcadObject => AcadDocument;
+        /// <summary>The name it was opened or last saved under.</summary>
+        public string Name { get; internal set; }
         public Database Database { get; }
         public Editor Editor { get; } = new Editor();
 

@@ -73,5 +73,14 @@ namespace Autodesk.AutoCAD.Interop
         public AeccLabelStyles PointLabelStyles => document.Database.LabelStyles;
         public AeccSurfaceStyles SurfaceStyles => document.Database.SurfaceStyles;
         public AeccSettingsRoot Settings => document.Database.Settings;
+
+        public event IAcadDocumentEvents_EndSaveEventHandler EndSave;
+
+        /// <summary>The stand-in has no drawing file format: the drawing takes the name and EndSave is raised.</summary>
+        public void SaveAs(string FullFileName)
+        {
+            document.Name = FullFileName;
+            EndSave?.Invoke(FullFileName);
+        }
     }
 }

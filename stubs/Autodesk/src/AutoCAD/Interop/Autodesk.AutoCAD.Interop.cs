@@ -41,6 +41,9 @@ namespace Autodesk.AutoCAD.Interop
             [return: System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Interface)]
             get;
         }
+
+        /// <summary>Saves the drawing under that file name.</summary>
+        void SaveAs(string FullFileName);
     }
     
     /// <summary>
@@ -82,7 +85,15 @@ namespace Autodesk.AutoCAD.Interop
         AcadDocument Add([System.Runtime.InteropServices.InAttribute()] [System.Runtime.InteropServices.OptionalAttribute()] [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.Struct)] object TemplateName);
     }
 
-    public interface AcadDocument : IAcadDocument { }
+    public delegate void IAcadDocumentEvents_EndSaveEventHandler(string FileName);
+
+    public interface IAcadDocumentEvents_Event
+    {
+        /// <summary>Raised after the document was saved, with the file it was saved to.</summary>
+        event IAcadDocumentEvents_EndSaveEventHandler EndSave;
+    }
+
+    public interface AcadDocument : IAcadDocument, IAcadDocumentEvents_Event { }
 
     public interface AcadDocuments : IAcadDocuments { }
 
