@@ -65,7 +65,7 @@ public partial class PluginExtension : IExtensionApplication
  			{
  				DoInitialize();
 			}
-			catch(Exception ex)
+			catch(System.Exception ex)
 			{
 				string phrase = ">Exception thrown, \nStack trace : " + ex.StackTrace + "\nMessage : " + ex.Message;
 				MessageBox.Show(phrase);	  
