@@ -260,21 +260,13 @@ public partial class PluginExtension : IExtensionApplication
 
                         Document doc = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
 
-                        // CMDECHO and FILEDIA are saved and set to 0 so the queued command runs
-                        // quietly from the command line without a file dialog. The saved values
-                        // are restored by setvar expressions queued right after it, so they take
-                        // effect once the command has run.
-                        object cmd_echo = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("CMDECHO");
-                        object dialog_mode = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("FILEDIA");
-                        Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable("CMDECHO", 0);
-                        Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable("FILEDIA", 0);
+                        // CMDECHO and FILEDIA are set to 0 below, before any queued command runs,
+                        // so the unload also runs quietly; they are restored after the load.
 
                         // Unload menu group
                         doc.SendStringToExecute(
                             "_.cuiunload \"" + alias + "\" ",
                             false, false, false);
-                        doc.SendStringToExecute("(setvar \"FILEDIA\" " + dialog_mode.ToString() + ")(princ) ", false, false, false);
-                        doc.SendStringToExecute("(setvar \"CMDECHO\" " + cmd_echo.ToString() + ")(princ) ", false, false, false);
                     }
                     else
                     {
