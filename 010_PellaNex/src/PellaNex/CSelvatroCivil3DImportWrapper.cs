@@ -45,9 +45,9 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        // The outputs are passed by ref, so the plugin overwrites only the values
-                        // it sets. Any it leaves alone keep the defaults assigned above.
-                        plugin.Point_Get(hSession, handle, ref name, ref layer_name, ref n, ref e, ref h);
+                        // The plugin sets every output (to 0 or empty when its own call fails), so
+                        // the defaults assigned above remain only when the plugin cannot be reached.
+                        plugin.Point_Get(hSession, handle, out name, out layer_name, out n, out e, out h);
                     }
                 }
             
@@ -120,7 +120,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.AeccPoint_Get(hSession, handle, ref name, ref layer_name, ref n, ref e, ref h);
+                        plugin.AeccPoint_Get(hSession, handle, out name, out layer_name, out n, out e, out h);
                     }
                 }
 
@@ -221,7 +221,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Polyline_Get(hSession, handle, ref name, ref layer_name, ref color, ref style, ref width, ref is3d, ref is_closed, ref point_count);
+                        plugin.Polyline_Get(hSession, handle, out name, out layer_name, out color, out style, out width, out is3d, out is_closed, out point_count);
                     }
                 }
 
@@ -255,7 +255,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Polyline_GetPoint(hSession, handle, point_id, is3d, ref n, ref e, ref h, ref bulge);
+                        plugin.Polyline_GetPoint(hSession, handle, point_id, is3d, out n, out e, out h, out bulge);
                     }
                 }
 
@@ -324,7 +324,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Layer_Get(hSession, layer_id, ref outName, ref outColor, ref outLineStyle, ref outLineWidth, ref outPointSymbol, ref outAreaFillStyle, ref outAreaTransparency, ref outIsHidden);
+                        plugin.Layer_Get(hSession, layer_id, out outName, out outColor, out outLineStyle, out outLineWidth, out outPointSymbol, out outAreaFillStyle, out outAreaTransparency, out outIsHidden);
                     }
                 }
 
@@ -399,7 +399,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.PolyFaceMesh_Get(hSession, mesh_id, ref name, ref layer_name, ref vertex_count, ref face_count);
+                        plugin.PolyFaceMesh_Get(hSession, mesh_id, out name, out layer_name, out vertex_count, out face_count);
                     }
                 }
 
@@ -432,7 +432,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.PolyFaceMesh_GetVertex(hSession, mesh_id, vertex_id, ref n, ref e, ref h);
+                        plugin.PolyFaceMesh_GetVertex(hSession, mesh_id, vertex_id, out n, out e, out h);
                     }
                 }
 
@@ -466,7 +466,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.PolyFaceMesh_GetFace(hSession, mesh_id, face_id, ref v0, ref v1, ref v2, ref v3);
+                        plugin.PolyFaceMesh_GetFace(hSession, mesh_id, face_id, out v0, out v1, out v2, out v3);
                     }
                 }
 
@@ -522,7 +522,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Face3D_Get(hSession, face_id, ref name, ref layer_name);
+                        plugin.Face3D_Get(hSession, face_id, out name, out layer_name);
                     }
                 }
 
@@ -554,7 +554,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Face3D_GetVertex(hSession, face_id, vertex_id, ref n, ref e, ref h);
+                        plugin.Face3D_GetVertex(hSession, face_id, vertex_id, out n, out e, out h);
                     }
                 }
             }
@@ -623,7 +623,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Arc_Get(hSession, id, ref name, ref layer_name, ref center_n, ref center_e, ref center_h, ref start_angle, ref end_angle, ref radius, ref color, ref style, ref width);
+                        plugin.Arc_Get(hSession, id, out name, out layer_name, out center_n, out center_e, out center_h, out start_angle, out end_angle, out radius, out color, out style, out width);
                     }
                 }
 
@@ -688,7 +688,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Circle_Get(hSession, id, ref name, ref layer_name, ref center_n, ref center_e, ref center_h, ref radius, ref color, ref style, ref width);
+                        plugin.Circle_Get(hSession, id, out name, out layer_name, out center_n, out center_e, out center_h, out radius, out color, out style, out width);
                     }
                 }
 
@@ -757,7 +757,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Line_Get(hSession, id, ref name, ref layer_name, ref start_n, ref start_e, ref start_h, ref end_n, ref end_e, ref end_h, ref color, ref style, ref width);
+                        plugin.Line_Get(hSession, id, out name, out layer_name, out start_n, out start_e, out start_h, out end_n, out end_e, out end_h, out color, out style, out width);
                     }
                 }
 
@@ -818,7 +818,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Surface_Get(hSession, id, ref name, ref layer_name, ref vertex_count);
+                        plugin.Surface_Get(hSession, id, out name, out layer_name, out vertex_count);
                     }
                 }
 
@@ -851,7 +851,7 @@ namespace PellaNex
                     if (obj != null)
                     {
                         var plugin = (ISelvatroToCivil3DImportExportPlugin)obj;
-                        plugin.Surface_GetVertex(hSession, id, vertex_id, ref n, ref e, ref h);
+                        plugin.Surface_GetVertex(hSession, id, vertex_id, out n, out e, out h);
                     }
                 }
 

@@ -437,9 +437,9 @@ namespace PellaNex
                                      = (SelvaRel.ISelvatroToCivil3DSettings)app_object;
 
 
-                        // The plugin declares this parameter as ref, so the local out parameter is
-                        // passed by reference after being initialised above.
-                        session.Settings_GetDistanceUnits(hSession, ref units);
+                        // The plugin declares this parameter as out; the 0 assigned above remains
+                        // only when the plugin cannot be reached.
+                        session.Settings_GetDistanceUnits(hSession, out units);
                     }
                 }
             }
@@ -481,7 +481,7 @@ namespace PellaNex
                                      = (SelvaRel.ISelvatroToCivil3DSettings)app_object;
 
 
-                        session.Settings_GetAngleUnits(hSession, ref units);
+                        session.Settings_GetAngleUnits(hSession, out units);
                     }
                 }
             }
