@@ -70,7 +70,7 @@ namespace QuariTra
 
                     if (pointGroup != null)
                     {
-                        double[] point_coordinates = new double[] { n, e, h };
+                        double[] point_coordinates = new double[] { e, n, h };
 
                         var newPoint = acDB.Points.Add(point_coordinates);
                         string includedNumbers = pointGroup.QueryBuilder.IncludeNumbers;
