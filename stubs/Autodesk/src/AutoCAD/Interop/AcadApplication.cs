@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 using Autodesk.AECC.Interop.Land;
 using Autodesk.AECC.Interop.UiLand;
+using Autodesk.AECC.Interop.UiRoadway;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Interop.Common;
 
@@ -54,8 +55,8 @@ namespace Autodesk.AutoCAD.Interop
         }
     }
 
-    /// <summary>The COM view of a drawing, as a CAD document and as a Civil document.</summary>
-    internal class AcadDocumentObject : AcadDocument, AeccDocument
+    /// <summary>The COM view of a drawing, as a CAD document and as a Civil land and roadway document.</summary>
+    internal class AcadDocumentObject : AcadDocument, AeccDocument, AeccRoadwayDocument
     {
         readonly Document document;
         internal AcadDocumentObject(Document document) { this.document = document; }
@@ -73,6 +74,8 @@ namespace Autodesk.AutoCAD.Interop
         public AeccLabelStyles PointLabelStyles => document.Database.LabelStyles;
         public AeccSurfaceStyles SurfaceStyles => document.Database.SurfaceStyles;
         public AeccSettingsRoot Settings => document.Database.Settings;
+        public AeccAlignments Alignments => new RoadwayObjects(document.Database);
+        public AeccCorridors Corridors => new RoadwayObjects(document.Database);
 
         public event IAcadDocumentEvents_EndSaveEventHandler EndSave;
 

@@ -1,5 +1,6 @@
-// Stand-in for the CAD system's Civil 3D COM automation (no CAD program here): the land
-// application and document interfaces, and the application object that GetInterfaceObject creates.
+// Stand-in for the CAD system's Civil 3D COM automation (no CAD program here): the land and
+// roadway application and document interfaces, the application objects that GetInterfaceObject
+// creates, and a drawing's alignments and corridors.
 using System;
 using System.Runtime.InteropServices;
 
@@ -69,10 +70,61 @@ namespace Autodesk.AECC.Interop.UiLand
 
 namespace Autodesk.AECC.Interop.UiRoadway
 {
-    public interface AeccRoadwayApplication { }
+    public interface AeccRoadwayApplication
+    {
+        AeccRoadwayDocument ActiveDocument { get; }
+    }
 
+    public interface AeccRoadwayDocument
+    {
+        AeccAlignments Alignments { get; }
+        AeccCorridors Corridors { get; }
+    }
+
+    /// <summary>Add puts a new alignment of that name on the layer, which is created if missing (none: layer 0).</summary>
+    public interface AeccAlignments { AeccAlignment Add(string name, string layer); }
+
+    /// <summary>Add puts a new corridor of that name on the layer, which is created if missing (none: layer 0).</summary>
+    public interface AeccCorridors { AeccCorridor Add(string name, string layer); }
+
+    public interface AeccAlignment { int ObjectID { get; } string Name { get; } }
+
+    public interface AeccCorridor { int ObjectID { get; } string Name { get; } }
+
+    /// <summary>
+    /// The roadway application: a view of the active drawing of the one CAD session.
+    /// </summary>
     [ProgId("AeccXUiRoadway.AeccRoadwayApplication.9.0")]
-    internal class AeccRoadwayApplicationClass : AeccRoadwayApplication { }
+    internal class AeccRoadwayApplicationClass : AeccRoadwayApplication
+    {
+        public AeccRoadwayDocument ActiveDocument =>
+            (AeccRoadwayDocument)Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument?.AcadDocument;
+    }
+
+    /// <summary>An alignment or corridor: a named model-space entity whose ObjectID is its handle.</summary>
+    internal class RoadwayObject : Autodesk.AutoCAD.DatabaseServices.Entity, AeccAlignment, AeccCorridor
+    {
+        public int ObjectID => (int)HandleValue;
+        public string Name { get; set; }
+    }
+
+    internal class RoadwayObjects : AeccAlignments, AeccCorridors
+    {
+        readonly Autodesk.AutoCAD.DatabaseServices.Database database;
+        internal RoadwayObjects(Autodesk.AutoCAD.DatabaseServices.Database database) { this.database = database; }
+
+        RoadwayObject Add(string name, string layer)
+        {
+            var item = new RoadwayObject { Name = name };
+            database.ModelSpaceRecord.AppendEntity(item);
+            if (!string.IsNullOrEmpty(layer))
+                item.Layer = ((AcadLayers)database.LayerTable).Add(layer).Name;
+            return item;
+        }
+
+        AeccAlignment AeccAlignments.Add(string name, string layer) => Add(name, layer);
+        AeccCorridor AeccCorridors.Add(string name, string layer) => Add(name, layer);
+    }
 }
 
 namespace Autodesk.AEC.Interop.Base
