@@ -13,7 +13,9 @@ namespace WelneNix
 	{
 		/// <summary>
 		/// Attaches to a running AutoCAD through the COM running object table. If that fails and
-		/// bCreate is set, it starts a new instance. Returns null when both fail.
+		/// bCreate is set, it starts a new instance. Returns null when both fail. Where there is no
+		/// running object table (Mono), a CAD session in this process with a drawing open is the
+		/// running instance.
 		/// </summary>
 		public static AcadApplication GetOrCreateAcadInstance(bool bCreate)
 		{
@@ -27,7 +29,7 @@ namespace WelneNix
 			{
 				AlnoTro.Trace.Message(e);
 
-				if (bCreate)
+				if (bCreate || Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.Count > 0)
 				{
 					try
 					{
