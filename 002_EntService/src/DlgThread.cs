@@ -24,6 +24,8 @@ namespace EntService
             /// NOTE: the Thread function must be static
             /// passing the object does not allow the new thread to access it (cross application domain call issue)
             Thread dlgThread = new Thread(new ThreadStart(CreateDlgImpl));
+            // Windows Forms dialogs (file dialogs, drag and drop) need a single-threaded apartment.
+            dlgThread.SetApartmentState(ApartmentState.STA);
             dlgThread.Start();
         }
 
