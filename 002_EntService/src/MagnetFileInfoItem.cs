@@ -14,6 +14,7 @@ namespace EntService
         public MagnetFileInfoItem(MagnetFileInfo mfi)
         {
             Mfi = mfi;
+            Text = ToString();
 
             this.SubItems.Add(mfi.TransferDate.ToShortDateString() + " " + mfi.TransferDate.ToShortTimeString());
         }
