@@ -52,7 +52,7 @@ namespace Magnet.SurveyServices.Access
         }
 
         /// <summary>
-        /// Stops the realtime sessions still open, then ends the session.
+        /// Stops the realtime sessions not yet closing, then ends the session.
         /// </summary>
         public void Logout()
         {
@@ -60,7 +60,8 @@ namespace Magnet.SurveyServices.Access
             lock (m_RealTimeSessions)
                 open = new List<MagnetRealTimeSession>(m_RealTimeSessions.Values);
             foreach (MagnetRealTimeSession session in open)
-                session.Close();
+                if (session.Status < RealTimeSession.SessionStatus.Closing)
+                    session.Close();
             ((ISessionProxy)m_Proxy).PerformLogout(m_SessionID);
         }
 
