@@ -30,6 +30,15 @@ namespace EntService
         public event OnRequestFilesDelegate OnRequestImportFiles;
         public event OnRequestFilesDelegate OnRequestImportFilesMT;
 
+        static BasicService()
+        {
+            // Mono's HTTP client posts the completion of a server call to the calling thread's
+            // synchronization context, so a dialog thread (or the host's) that waits for the call
+            // would wait for itself until the call times out: no thread gets the Forms context.
+            if (Type.GetType("Mono.Runtime") != null)
+                WindowsFormsSynchronizationContext.AutoInstall = false;
+        }
+
         private EntApp m_App = new EntApp();
         private List<Form> m_Dialogs = new List<Form>();
         // The window given to the logon dialog; it owns the windows of chats other users open.
