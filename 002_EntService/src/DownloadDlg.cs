@@ -26,6 +26,7 @@ namespace EntService
             m_Service = service;
             m_MT = mt;
             InitializeComponent();
+            FolderEdit.Text = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
         }
 
         private void DownloadDlg_Load(object sender, EventArgs e)
@@ -33,7 +34,6 @@ namespace EntService
             Icon = EntService.Download;
             CenterToParent();
             EntApp.TranslateControls(this);
-            FolderEdit.Text = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
             try
             {
                 Inboxes.Fill(InboxTree, m_Service.App.Session);
