@@ -107,7 +107,8 @@ namespace EntService
 
         /// <summary>
         /// Closes the open dialogs, logs out (which stops the open realtime sessions) and
-        /// disconnects.
+        /// disconnects. Dialogs end by their DialogResult, as each one does itself: under Mono
+        /// a dialog is disabled while a newer one is open, and a disabled one ignores Close.
         /// </summary>
         public void LazyShutdown()
         {
@@ -117,7 +118,7 @@ namespace EntService
                 open = m_Dialogs.ToArray();
             foreach (Form dlg in open)
                 if (dlg.IsHandleCreated)
-                    dlg.Invoke(new MethodInvoker(dlg.Close));
+                    dlg.Invoke(new MethodInvoker(delegate { dlg.DialogResult = DialogResult.Cancel; }));
             try
             {
                 m_App.Logout();

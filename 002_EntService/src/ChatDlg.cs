@@ -62,7 +62,7 @@ namespace EntService
 
         private void LeaveButton_Click(object sender, EventArgs e)
         {
-            Close();
+            DialogResult = DialogResult.Cancel;
         }
 
         private void ChatDlg_FormClosed(object sender, FormClosedEventArgs e)

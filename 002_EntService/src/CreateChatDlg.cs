@@ -49,7 +49,7 @@ namespace EntService
                 string[] attendants = new string[UsersList.CheckedItems.Count];
                 UsersList.CheckedItems.CopyTo(attendants, 0);
                 m_Service.App.Session.CreateChat(attendants);
-                Close();
+                DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {

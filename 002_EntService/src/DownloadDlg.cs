@@ -66,10 +66,10 @@ namespace EntService
                 List<string> files = DownloadFiles();
                 if (m_Cancelled)
                     return;
-                m_Handler = HostRequest.Start(this, ProgressBar1, ErrorLabel, Close);
+                m_Handler = HostRequest.Start(this, ProgressBar1, ErrorLabel, Done);
                 DownloadButton.Enabled = false;
                 if (!m_Service.FireRequestImportFiles(files.ToArray(), m_Handler, m_MT))
-                    Close();
+                    Done();
             }
             catch (Exception ex)
             {
@@ -130,10 +130,6 @@ namespace EntService
                         case EFileOperation.Overwrite:
                             mode = FileMode.Create;
                             break;
-                        case EFileOperation.Rename:
-                            // The file in the way keeps its content under a free name.
-                            File.Move(path, UniqueName(path));
-                            break;
                         case EFileOperation.UniqueName:
                             path = UniqueName(path);
                             break;
@@ -172,6 +168,11 @@ namespace EntService
                 unique = Path.Combine(Path.GetDirectoryName(path), Path.GetFileNameWithoutExtension(path) + " (" + n++ + ")" + Path.GetExtension(path));
             } while (File.Exists(unique));
             return unique;
+        }
+
+        private void Done()
+        {
+            DialogResult = DialogResult.OK;
         }
 
         private void CancelButton1_Click(object sender, EventArgs e)

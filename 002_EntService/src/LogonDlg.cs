@@ -30,7 +30,7 @@ namespace EntService
             try
             {
                 m_Service.Logon(LoginEdit.Text, PasswordEdit.Text, DisconnectCheck.Checked);
-                Close();
+                DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {

@@ -75,7 +75,7 @@ namespace EntService
             try
             {
                 m_Service.App.Project = m_Service.App.Magnet.OpenProject(item.Project);
-                Close();
+                DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {

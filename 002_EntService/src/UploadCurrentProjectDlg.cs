@@ -52,7 +52,7 @@ namespace EntService
                 m_Handler = HostRequest.Start(this, ProgressBar1, ErrorLabel, Upload);
                 OKButton1.Enabled = false;
                 if (!m_Service.FireRequestCurrentProject(m_Folder, m_Handler, m_MT))
-                    Close();
+                    DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {
@@ -65,7 +65,7 @@ namespace EntService
             try
             {
                 m_Service.App.Session.UploadFiles(Directory.GetFiles(m_Folder), m_Inboxes);
-                Close();
+                DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {

@@ -47,7 +47,7 @@ namespace EntService
                 string[] files = new string[FilesList.Items.Count];
                 FilesList.Items.CopyTo(files, 0);
                 m_Service.App.Session.UploadFiles(files, Inboxes.Checked(InboxTree));
-                Close();
+                DialogResult = DialogResult.OK;
             }
             catch (Exception ex)
             {
