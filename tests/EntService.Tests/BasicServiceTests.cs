@@ -7,6 +7,7 @@ using EntServiceHost;
 using Magnet.BasicServicesModel;
 using Magnet.SurveyServices.Proxy;
 using Magnet.SurveyServicesModel;
+using Magnet.Tests;
 using Xunit;
 
 namespace EntService.Tests

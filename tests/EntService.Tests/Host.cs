@@ -6,51 +6,31 @@ using System.Threading;
 using System.Windows.Forms;
 using EntService;
 using EntServiceHost;
-using Magnet.BasicServices.Proxy;
-using Magnet.BasicServicesModel;
-using Magnet.SurveyServices.Proxy.WCF;
 using Xunit;
 
 namespace EntService.Tests
 {
     /// <summary>
-    /// Starts the MagnetServer stand-in on its own port, so that it runs beside the one of
-    /// Magnet.Tests (on the shipped 8731): the client config in this output folder is pointed at
-    /// it. The event log goes to a folder, with the source the EventLog tool creates.
+    /// The MagnetServer stand-in on its own port, so that it runs beside the one of Magnet.Tests
+    /// (on the shipped 8731): the client config in this output folder is pointed at it. The event
+    /// log goes to a folder, with the source the EventLog tool creates.
     /// </summary>
-    public class ServerFixture : IDisposable
+    public class ServerFixture : Magnet.Tests.ServerFixture
     {
         public const int Port = 8732;
-        public static readonly string Dir = Path.GetDirectoryName(typeof(BasicService).Assembly.Location);
         public static readonly string LogDir = Path.Combine(Path.GetTempPath(), "entservice-log-" + Guid.NewGuid().ToString("N"));
-        readonly Process Server;
 
-        public ServerFixture()
+        public ServerFixture() : base(Port)
         {
-            ThreadPool.SetMinThreads(64, 64);
             string config = Path.Combine(Dir, "Magnet.SurveyServices.Proxy.WCF.dll.config");
             File.WriteAllText(config, File.ReadAllText(config).Replace("127.0.0.1:8731/", "127.0.0.1:" + Port + "/"));
             Environment.SetEnvironmentVariable("MONO_EVENTLOG_TYPE", "local:" + LogDir);
             EventLog.CreateEventSource("Magnet.EntService", "Magnet");
-            ManualResetEventSlim listening = new ManualResetEventSlim();
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, "MagnetServer.exe") + "\" " + Port);
-            start.UseShellExecute = false;
-            start.RedirectStandardInput = true;
-            start.RedirectStandardOutput = true;
-            Server = Process.Start(start);
-            Server.OutputDataReceived += (s, e) => { if (e.Data != null && e.Data.StartsWith("MagnetServer listening")) listening.Set(); };
-            Server.BeginOutputReadLine();
-            Assert.True(listening.Wait(30000), "MagnetServer did not start");
         }
 
-        public void Type(string command)
+        public override void Dispose()
         {
-            Server.StandardInput.WriteLine(command);
-        }
-
-        public void Dispose()
-        {
-            Server.Kill();
+            base.Dispose();
             Directory.Delete(LogDir, true);
         }
     }
@@ -146,38 +126,6 @@ namespace EntService.Tests
         public void Dispose()
         {
             Service.LazyShutdown();
-        }
-    }
-
-    /// <summary>
-    /// Another user's client, straight through the proxy.
-    /// </summary>
-    public sealed class Client : IDisposable
-    {
-        public readonly SurveyWCFServiceProxy Proxy = new SurveyWCFServiceProxy();
-        public readonly ulong Session;
-        public readonly BlockingCollection<object> Events = new BlockingCollection<object>();
-
-        public Client(string user, ServiceType type, bool force = true)
-        {
-            Proxy.OnChatNotification += Events.Add;
-            Proxy.OnSurveyNotification += Events.Add;
-            Session = ((ISessionProxy)Proxy).PerformLogin(user, user, type, force).SessionID;
-        }
-
-        public T Next<T>() where T : class
-        {
-            object e;
-            while (Events.TryTake(out e, 15000))
-                if (e is T)
-                    return (T)e;
-            throw new TimeoutException("No " + typeof(T).Name);
-        }
-
-        public void Dispose()
-        {
-            ((ISessionProxy)Proxy).PerformLogout(Session);
-            Proxy.Dispose();
         }
     }
 }

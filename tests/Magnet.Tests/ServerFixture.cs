@@ -11,20 +11,24 @@ using Xunit;
 namespace Magnet.Tests
 {
     /// <summary>
-    /// Starts the MagnetServer stand-in on the port of the shipped client config and types the
-    /// administrator's commands on its console.
+    /// Starts the MagnetServer stand-in, here on the port of the shipped client config, and types
+    /// the administrator's commands on its console.
     /// </summary>
     public class ServerFixture : IDisposable
     {
         public static readonly string Dir = Path.GetDirectoryName(typeof(SurveyWCFServiceProxy).Assembly.Location);
         readonly Process Server;
 
-        public ServerFixture()
+        public ServerFixture() : this(8731)
+        {
+        }
+
+        protected ServerFixture(int port)
         {
             // Each proxy's notification polls hold pool threads while they wait.
             ThreadPool.SetMinThreads(64, 64);
             ManualResetEventSlim listening = new ManualResetEventSlim();
-            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, "MagnetServer.exe") + "\"");
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(Dir, "MagnetServer.exe") + "\" " + port);
             start.UseShellExecute = false;
             start.RedirectStandardInput = true;
             start.RedirectStandardOutput = true;
@@ -39,7 +43,7 @@ namespace Magnet.Tests
             Server.StandardInput.WriteLine(command);
         }
 
-        public void Dispose()
+        public virtual void Dispose()
         {
             Server.Kill();
         }
@@ -54,13 +58,13 @@ namespace Magnet.Tests
         public readonly ulong Session;
         readonly BlockingCollection<object> Events = new BlockingCollection<object>();
 
-        public Client(string user, ServiceType type = ServiceType.Office)
+        public Client(string user, ServiceType type = ServiceType.Office, bool force = true)
         {
             Proxy.OnSessionNotification += Events.Add;
             Proxy.OnChatNotification += Events.Add;
             Proxy.OnSurveyNotification += Events.Add;
             Proxy.OnProjectNotification += Events.Add;
-            Session = ((ISessionProxy)Proxy).PerformLogin(user, user, type, true).SessionID;
+            Session = ((ISessionProxy)Proxy).PerformLogin(user, user, type, force).SessionID;
         }
 
         public ISessionProxy Sessions
