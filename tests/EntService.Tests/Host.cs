@@ -125,7 +125,10 @@ namespace EntService.Tests
 
         public void Dispose()
         {
+            Form[] open = Dialogs.Open();
             Service.LazyShutdown();
+            foreach (Form dlg in open)
+                Dialogs.WaitClosed(dlg);
         }
     }
 }

@@ -46,6 +46,8 @@ namespace EntServiceHost
         }
 
         /// <summary>
+        /// Waits until the dialog's window is gone, not only hidden: under Mono the caret and its
+        /// timer are shared by all UI threads, so a dialog still closing races the next one.
         /// A dialog that stays open tells why in its ErrorLabel.
         /// </summary>
         public static void WaitClosed(Form form)
@@ -53,7 +55,7 @@ namespace EntServiceHost
             try
             {
                 if (form != null)
-                    Wait(() => form.IsDisposed || !form.Visible ? form : null);
+                    Wait(() => form.IsDisposed || !form.IsHandleCreated ? form : null);
             }
             catch (TimeoutException)
             {
