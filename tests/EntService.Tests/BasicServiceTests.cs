@@ -84,6 +84,7 @@ namespace EntService.Tests
                 Form create = host.Show(host.Service.ShowCreateChatDialog, "UsersList=surveyor");
                 Form[] before = Dialogs.Open();
                 Host.Do(create, "OKButton1");
+                Dialogs.WaitClosed(create);
                 Form chat = Host.Do(Dialogs.WaitNew(before), "MessageEdit=hello", "SayButton");
                 ChatMessageNotification said = surveyor.Next<ChatMessageNotification>();
                 Assert.Equal("hello", said.Msg);
