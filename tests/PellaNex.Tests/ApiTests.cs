@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Autodesk.AECC.Interop.Land;
 using Autodesk.AECC.Interop.UiLand;
 using Autodesk.AECC.Interop.UiRoadway;
 using Autodesk.AutoCAD.ApplicationServices;
@@ -122,8 +123,10 @@ namespace PellaNex.Tests
         }
 
         [Fact]
-        public void CivilPointsComeBackWithNameLayerAndNumber()
+        public void CivilPointsComeBackWithNameLayerNumberDescriptionAndStyleAndNeedAnOpenSession()
         {
+            api.PointSymbol_CreateDefinitions(h);
+            api.PointStyle_CreateDefinitions(h);
             long first = api.AeccPoint_Create(h, "P1", "CIV", "oak", 100, 50, 7);
             long second = api.AeccPoint_Create_2(h, "P2", "CIV", "elm", 110, 55, 8, 0x0000FF, 2);
             Reopen();
@@ -133,6 +136,13 @@ namespace PellaNex.Tests
                 api.AeccPoint_Get(h, id, out string name, out string layer, out double n, out double e, out double z);
                 return (name, layer, n, e, z);
             }));
+            AeccPoint[] points = ((AeccDocument)drawing.AcadObject).Points.Cast<AeccPoint>().ToArray();
+            Assert.Equal(new[] { "oak", "elm" }, points.Select(p => p.Description));
+            Assert.Equal("SELVATRO_CROSS", points[1].Style.MarkerSymbolName);
+
+            Close(h);
+            Assert.Equal(0, api.AeccPoint_Create(h, "P3", "CIV", "ash", 120, 60, 9));
+            Assert.Equal(2, ((AeccDocument)drawing.AcadObject).Points.Cast<AeccPoint>().Count());
         }
 
         [Fact]

@@ -42,6 +42,34 @@ namespace PellaNex
             return 0;
         }
 
+        public static long AeccPoint_Create(int hSession, string name, string layer_name, string description, double n, double e, double h)
+        {
+            try
+            {
+                return Plugin().AeccPoint_Create(hSession, name, layer_name, description, n, e, h);
+            }
+            catch (System.Exception ex)
+            {
+                Trace.Message("AeccPoint_Create failed: " + ex.Message);
+            }
+
+            return 0;
+        }
+
+        public static long AeccPoint_Create(int hSession, string name, string layer_name, string description, double n, double e, double h, int color, int style)
+        {
+            try
+            {
+                return Plugin().AeccPoint_Create(hSession, name, layer_name, description, n, e, h, color, style);
+            }
+            catch (System.Exception ex)
+            {
+                Trace.Message("AeccPoint_Create failed: " + ex.Message);
+            }
+
+            return 0;
+        }
+
         public static long Polyline_Create(int hSession, string name, string layer_name, string code_name, bool use3d)
         {
             try
