@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Threading;
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Customization;
@@ -154,19 +155,37 @@ namespace BraveLix.Tests
             Assert.Equal(Progress(null, null, "Export project to file"), m_CommandLine.ToString());
         }
 
+        /// <summary>
+        /// The processes whose command line names this program.
+        /// </summary>
+        static int[] ProcessesRunning(string program)
+        {
+            return Directory.GetDirectories("/proc").Select(Path.GetFileName).Where(pid => pid.All(char.IsDigit)).Where(pid =>
+            {
+                try { return File.ReadAllText("/proc/" + pid + "/cmdline").Split('\0').Contains(program); }
+                catch (IOException) { return false; }
+            }).Select(int.Parse).ToArray();
+        }
+
         [Fact]
         public void MagnetToolsStartsTheToolsAndTellsThemTheDrawingLastSaved()
         {
             CADOnToolsWorkingDocumentHolder holder = new CADOnToolsWorkingDocumentHolder();
             string saved = Path.Combine(Path.GetTempPath(), "site.dwg");
+            string tools = Path.Combine(CADOnToolsCommand.AssemblyDirectory, "TTools.exe");
+            int[] running = ProcessesRunning(tools);
 
             Command("MAGNET_TOOLS");
+            int[] started = null;
+            SpinWait.SpinUntil(() => (started = ProcessesRunning(tools).Except(running).ToArray()).Length > 0, TimeSpan.FromSeconds(10));
+            foreach (int pid in started)
+                Process.GetProcessById(pid).Kill();
             holder.GetWorkingDocumentName(out string before);
             ((AcadDocument)Application.DocumentManager.MdiActiveDocument.AcadObject).SaveAs(saved);
             holder.GetWorkingDocumentName(out string after);
             Command("SELVATRO_EXPORT");
 
-            Assert.Contains(Path.Combine(CADOnToolsCommand.AssemblyDirectory, "TTools.exe"), m_Trace.ToString());
+            Assert.Single(started);
             Assert.Null(before);
             Assert.Equal(saved, after);
             Assert.Equal(saved, Request(ExportDrawing).Drawing);
