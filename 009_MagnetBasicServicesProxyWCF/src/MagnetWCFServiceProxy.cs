@@ -336,19 +336,18 @@ namespace Magnet.BasicServices.Proxy.WCF
             // mapping.
             if (ex.Code == -2L)
                 return new BasicServicesModel.NotLoggedException();
-            // Order matters: the 0..9999 range also covers 1000..1999, so the ParameterException
-            // branch below is never reached.
             if (ex.Code == -3L)
                 return new SessionTerminatedException();
-            else if ((ex.Code >= 0) && (ex.Code <= 9999))
-                return new ServerInternalErrorException(ex.Code, ex.Message, ex.DetailedMessage);
-
-            #endregion
 
             #region !-- Parameter Error --!
 
             else if ((ex.Code >= 1000) && (ex.Code <= 1999))
                 return new ParameterException(ex.Code, ex.Message, ex.DetailedMessage);
+
+            #endregion
+
+            else if ((ex.Code >= 0) && (ex.Code <= 9999))
+                return new ServerInternalErrorException(ex.Code, ex.Message, ex.DetailedMessage);
 
             #endregion
 

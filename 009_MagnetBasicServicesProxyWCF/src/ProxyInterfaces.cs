@@ -18,34 +18,18 @@ namespace Magnet.BasicServices.Proxy
         void PerformLogout(ulong SessionID);
         void SendSessionHeartbeat(ulong SessionID);
         UserInfo[] GetUsersInfo(ulong SessionID);
-        CompanyInfo GetCompanyInformation(ulong SessionID);
-        CompanyInfoEx GetCompanyInformationEx(ulong SessionID);
-        void GetStorageInformation(ulong SessionID, out ulong TotalQuota, out ulong UsedQuota);
-        event SessionNotificationDelegate OnSessionNotification;
     }
 
     public interface IChatProxy
     {
-        ulong CreateChat(ulong SessionID, string[] Attendants);
-        ulong Say(ulong SessionID, ulong ChatID, string msg);
-        void MarkMsgAsRead(ulong SessionID, ulong MessageID);
-        uint GetUnreadChatMsgCount(ulong SessionID);
         ChatMessageNotification[] GetUnreadChatMessages(ulong SessionID);
-        void LeaveChat(ulong SessionID, ulong ChatID);
-        event ChatNotificationDelegate OnChatNotification;
     }
 
     public interface IFileTransferProxy
     {
-        void UploadFiles(ulong SessionID, MagnetFile[] Files, Inbox[] DestinationInboxes);
-        void UploadTechInfo(ulong SessionID, MagnetFile file, DumpType type);
-        MagnetFileInfo[] ListFiles(ulong SessionID, Inbox Inbox);
-        MagnetFile DownloadFile(ulong SessionID, ulong FileID);
     }
 
     public interface IProxyInformation
     {
-        string GetProxyType();
-        string GetServerName();
     }
 }

@@ -182,6 +182,7 @@ namespace Magnet.Tests
         [InlineData(-2L, typeof(NotLoggedException))]
         [InlineData(-3L, typeof(SessionTerminatedException))]
         [InlineData(500L, typeof(ServerInternalErrorException))]
+        [InlineData(1500L, typeof(ParameterException))]
         [InlineData(11000L, typeof(SessionException))]
         [InlineData(20099L, typeof(SaleForceAccessException))]
         [InlineData(20100L, typeof(SaleForceOperationException))]
