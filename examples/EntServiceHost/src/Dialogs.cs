@@ -34,7 +34,7 @@ namespace EntServiceHost
         /// </summary>
         public static Form WaitNew(Form[] before)
         {
-            return Wait(() => Open().FirstOrDefault(f => !before.Contains(f) && f.Visible && f.IsHandleCreated));
+            return Wait(() => Open().FirstOrDefault(f => !before.Contains(f) && Ready(f)));
         }
 
         /// <summary>
@@ -42,7 +42,16 @@ namespace EntServiceHost
         /// </summary>
         public static Form Top()
         {
-            return Wait(() => Open().LastOrDefault(f => f.Visible && f.IsHandleCreated));
+            return Wait(() => Open().LastOrDefault(f => Ready(f)));
+        }
+
+        /// <summary>
+        /// Shown, with its window made on its own thread: under Mono a form is visible and has a
+        /// handle before it knows its thread, and until then Invoke runs on the caller's thread.
+        /// </summary>
+        static bool Ready(Form form)
+        {
+            return form.Visible && form.IsHandleCreated && form.InvokeRequired;
         }
 
         /// <summary>
