@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using EntUtils;
 using Magnet.BasicServicesModel;
 
 namespace EntService
@@ -76,7 +78,14 @@ namespace EntService
             if (message != null)
             {
                 AddLine(message.Msg);
-                m_Session.Magnet.Proxy.MarkMsgAsRead(m_Session.Magnet.SessionID, message.MsgID);
+                try
+                {
+                    m_Session.Magnet.Proxy.MarkMsgAsRead(m_Session.Magnet.SessionID, message.MsgID);
+                }
+                catch (Exception ex)
+                {
+                    ErrorLog.Report(ex);
+                }
             }
             else if (status != null)
             {

@@ -91,9 +91,12 @@ namespace Magnet.SurveyServices.Access
 
         /// <summary>
         /// Asks the server to stop; the Closing and Closed statuses follow as notifications.
+        /// A session already closing or closed calls no server.
         /// </summary>
         public override void Close()
         {
+            if (_Status >= SessionStatus.Closing)
+                return;
             m_Service.Proxy.StopRTSession(m_Service.SessionID, _DeviceGUID);
         }
 

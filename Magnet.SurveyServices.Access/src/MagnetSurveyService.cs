@@ -52,17 +52,27 @@ namespace Magnet.SurveyServices.Access
         }
 
         /// <summary>
-        /// Stops the realtime sessions not yet closing, then ends the session.
+        /// Stops the realtime sessions not yet closing, then ends the session. A session that
+        /// fails to stop does not stop the logout; its error is thrown once the session has ended.
         /// </summary>
         public void Logout()
         {
             List<MagnetRealTimeSession> open;
             lock (m_RealTimeSessions)
                 open = new List<MagnetRealTimeSession>(m_RealTimeSessions.Values);
+            Exception failed = null;
             foreach (MagnetRealTimeSession session in open)
-                if (session.Status < RealTimeSession.SessionStatus.Closing)
+                try
+                {
                     session.Close();
+                }
+                catch (Exception ex)
+                {
+                    failed = ex;
+                }
             ((ISessionProxy)m_Proxy).PerformLogout(m_SessionID);
+            if (failed != null)
+                throw failed;
         }
 
         public Project[] GetProjects()

@@ -164,7 +164,7 @@ namespace EntService.Tests
                 Project project = NewProject(host, "survey.txt", "new");
                 string folder = Path.GetDirectoryName(TempFile("survey.txt", "old"));
                 host.Show(host.Service.ShowDownloadDialog, "InboxTree=" + project.Name, "FilesView=survey.txt", "FolderEdit=" + folder, "DownloadButton");
-                Form warning = Dialogs.Top();
+                Form warning = Dialogs.Top(button);
                 Assert.IsType<FileOpenWarningDlg>(warning);
                 Host.Do(warning, button);
                 if (imported == null)
@@ -215,7 +215,7 @@ namespace EntService.Tests
         }
 
         [Fact]
-        public void RealTimeDialogStartsASessionWhoseDataReachesTheHostAndCloseStopsIt()
+        public void RealTimeDialogStartsASessionWhoseDataReachesTheHostCloseStopsItAndLazyShutdownRightAfterLogsOut()
         {
             string deviceID = "DEV-" + Guid.NewGuid().ToString("N").Substring(0, 8);
             using (Client device = new Client("surveyor", ServiceType.Device))
@@ -233,8 +233,16 @@ namespace EntService.Tests
                 host.Show(host.Service.ShowRealTimeDialog, "SessionsView=" + deviceID, "StartButton");
                 IRealTimeDataSession session = host.Next<IRealTimeDataSession>();
                 Assert.Equal("<data/>", host.Next<string>());
+                int changes = 0;
+                ((RealTimeDataSession)session).OnStatusChanged += () => Interlocked.Increment(ref changes);
                 session.Close();
                 device.Next<RealTimeStopRequestNotification>();
+                device.Proxy.AckRealTimeDataStopRequest(device.Session);
+                Host.Until(() => changes == 2);
+                // Closed again, as a host does at exit, it calls no server; then LazyShutdown logs out.
+                session.Close();
+                host.Service.LazyShutdown();
+                new Client("office", ServiceType.Office, false).Dispose();
             }
         }
 

@@ -38,11 +38,11 @@ namespace EntServiceHost
         }
 
         /// <summary>
-        /// The form shown last.
+        /// The form shown last that has the control the word names.
         /// </summary>
-        public static Form Top()
+        public static Form Top(string word)
         {
-            return Wait(() => Open().LastOrDefault(f => Ready(f)));
+            return Wait(() => Open().LastOrDefault(f => Ready(f) && f.Controls.Find(word.Split('=')[0], true).Length > 0));
         }
 
         /// <summary>

@@ -1,7 +1,8 @@
 // Example host of the enterprise service: it does what a host application does (creates the
 // service, answers its requests, follows the realtime sessions it hands over) and calls the
-// IBasicService methods named on its command line, in order. The words after a method are what a
-// user does in the dialog it opened (see Dialogs). At the end the host shuts the service down.
+// IBasicService methods named on its command line, in order, and prints the properties named. The
+// other words are what a user does in the newest form with the control named (see Dialogs). At the
+// end the host shuts the service down.
 using System;
 using System.IO;
 using System.Reflection;
@@ -32,12 +33,18 @@ namespace EntServiceHost
             foreach (string word in args)
             {
                 MethodInfo method = typeof(IBasicService).GetMethod(word);
-                if (method == null)
+                PropertyInfo property = typeof(IBasicService).GetProperty(word);
+                if (method == null && property == null)
                 {
-                    Dialogs.Act(Dialogs.Top(), word);
+                    Dialogs.Act(Dialogs.Top(word), word);
                     continue;
                 }
                 Dialogs.WaitClosed(dlg);
+                if (property != null)
+                {
+                    Console.WriteLine(word + ": " + property.GetValue(service, null));
+                    continue;
+                }
                 Console.WriteLine(word);
                 Form[] before = Dialogs.Open();
                 bool opens = method.GetParameters().Length == 1;

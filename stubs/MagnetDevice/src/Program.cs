@@ -41,6 +41,8 @@ namespace MagnetDevice
                 {
                     Console.WriteLine("realtime requested by " + ((RealTimeStartRequestNotification)Notification).SenderSessionInfo.UserLogin);
                     Proxy.AckRealTimeDataStartRequest(Session);
+                    if (Sender != null)
+                        Sender.Dispose();
                     Sender = new Timer(Send, null, 0, 1000);
                 }
                 else if (Notification is RealTimeStopRequestNotification)
