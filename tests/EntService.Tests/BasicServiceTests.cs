@@ -239,7 +239,7 @@ namespace EntService.Tests
                 device.Next<RealTimeStopRequestNotification>();
                 device.Proxy.AckRealTimeDataStopRequest(device.Session);
                 Host.Until(() => changes == 2);
-                // Closed again, as a host does at exit, it calls no server; then LazyShutdown logs out.
+                // A host closing it again at exit calls no server; LazyShutdown then logs out.
                 session.Close();
                 host.Service.LazyShutdown();
                 new Client("office", ServiceType.Office, false).Dispose();
