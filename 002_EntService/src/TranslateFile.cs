@@ -22,7 +22,7 @@ namespace EntService
                     {
                         String strThisOne = ExtractString(line);
                         if (strThisOne != null)
-                            m_Table.Add(strLastOne, strThisOne);
+                            m_Table[strLastOne] = strThisOne;
                     }
                     strLastOne = null;
                 }

@@ -256,6 +256,25 @@ namespace EntService.Tests
             }
         }
 
+        [Fact]
+        public void TwoDialogsAskedForAtOnceBothOpen()
+        {
+            using (Host host = new Host())
+            {
+                host.Service.ShowOptionsDialog(IntPtr.Zero);
+                host.Service.ShowLogonDialog(IntPtr.Zero);
+                Assert.NotSame(Dialogs.Top("ServerEdit"), Dialogs.Top("LoginEdit"));
+            }
+        }
+
+        [Fact]
+        public void ATextListedTwiceInTheTranslationFileLeavesTheRestOfTheTable()
+        {
+            object table = Activator.CreateInstance(typeof(EntApp).Assembly.GetType("EntService.TranslateFile"));
+            table.GetType().GetMethod("Load").Invoke(table, new object[] { TempFile("EntService.lng", "[Cancel]\n[Abbrechen]\n[Cancel]\n[Abbrechen]\n[Close]\n[Schließen]\n") });
+            Assert.Equal("Schließen", table.GetType().GetMethod("Translate").Invoke(table, new object[] { "Close" }));
+        }
+
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
