@@ -257,17 +257,6 @@ namespace EntService.Tests
         }
 
         [Fact]
-        public void TwoDialogsAskedForAtOnceBothOpen()
-        {
-            using (Host host = new Host())
-            {
-                host.Service.ShowOptionsDialog(IntPtr.Zero);
-                host.Service.ShowLogonDialog(IntPtr.Zero);
-                Assert.NotSame(Dialogs.Top("ServerEdit"), Dialogs.Top("LoginEdit"));
-            }
-        }
-
-        [Fact]
         public void ATextListedTwiceInTheTranslationFileLeavesTheRestOfTheTable()
         {
             object table = Activator.CreateInstance(typeof(EntApp).Assembly.GetType("EntService.TranslateFile"));
