@@ -96,9 +96,9 @@ namespace Magnet.SurveyServices.Proxy.WCF
                 // kind.
                 AbortProjectServiceCallback();
                 _ProjectServiceCallback = new ChannelClient<IProjectService>(_ProjectServiceChannelCallback);
-                IAsyncResult Res = _ProjectServiceCallback.Channel.BeginReceiveProjectNotification(SessionID, new AsyncCallback(OnReceiveProjectNotification), SessionID);
-                // When the call completes synchronously the callback is invoked here to process
-                // the result.
+                IAsyncResult Res = _ProjectServiceCallback.Channel.BeginReceiveProjectNotification(SessionID, new AsyncCallback(r => { if (!r.CompletedSynchronously) OnReceiveProjectNotification(r); }), SessionID);
+                // When the call completes synchronously the result is processed here; the callback
+                // above leaves it alone.
                 if (Res.CompletedSynchronously == true)
                     OnReceiveProjectNotification(Res);
             }
@@ -134,7 +134,8 @@ namespace Magnet.SurveyServices.Proxy.WCF
             catch (TimeoutException) 
             {
                 AbortProjectServiceCallback();
-                BeginReceiveProjectNotification((ulong)Res.AsyncState);
+                try { BeginReceiveProjectNotification((ulong)Res.AsyncState); }
+                catch { }
             }
             catch
             {
@@ -154,7 +155,7 @@ namespace Magnet.SurveyServices.Proxy.WCF
                 // kind.
                 AbortSurveyServiceCallback();
                 _SurveyServiceCallback = new ChannelClient<ISurveyService>(_SurveyServiceChannelCallback);
-                IAsyncResult Res = _SurveyServiceCallback.Channel.BeginReceiveSurveyNotification(SessionID, new AsyncCallback(OnReceiveSurveyNotification), SessionID);
+                IAsyncResult Res = _SurveyServiceCallback.Channel.BeginReceiveSurveyNotification(SessionID, new AsyncCallback(r => { if (!r.CompletedSynchronously) OnReceiveSurveyNotification(r); }), SessionID);
                 if (Res.CompletedSynchronously == true)
                     OnReceiveSurveyNotification(Res);
             }
@@ -190,7 +191,8 @@ namespace Magnet.SurveyServices.Proxy.WCF
             catch (TimeoutException) 
             {
                 AbortSurveyServiceCallback();
-                BeginReceiveSurveyNotification((ulong)Res.AsyncState);    
+                try { BeginReceiveSurveyNotification((ulong)Res.AsyncState); }
+                catch { }
             }
             catch 
             {

@@ -200,10 +200,9 @@ namespace Magnet.BasicServices.Proxy.WCF
                     _SessionServiceCallback = new ChannelClient<ISessionService>(_SessionServiceChannelCallback);
                     // The async state carries the session ID so the completion handler can re-arm
                     // the long poll for the same session without storing it in a field.
-                    res = _SessionServiceCallback.Channel.BeginReceiveSessionNotification(SessionID, OnReceiveSessionNotification, SessionID);
-                    // A synchronous completion does not invoke the callback by itself, so it is
-                    // handled here; the lock is re-entrant, so OnReceiveSessionNotification can
-                    // take it again on this thread.
+                    res = _SessionServiceCallback.Channel.BeginReceiveSessionNotification(SessionID, r => { if (!r.CompletedSynchronously) OnReceiveSessionNotification(r); }, SessionID);
+                    // A synchronous completion is handled here and not by the callback; the lock is
+                    // re-entrant, so OnReceiveSessionNotification can take it again on this thread.
                     if (res.CompletedSynchronously)
                         OnReceiveSessionNotification(res);
                 }
@@ -240,7 +239,8 @@ namespace Magnet.BasicServices.Proxy.WCF
                 // and the poll restarts. Any other failure ends the notification loop until the
                 // next login.
                 AbortSessionCallback();
-                this.BeginReceiveSessionNotification((UInt64)Res.AsyncState);
+                try { this.BeginReceiveSessionNotification((UInt64)Res.AsyncState); }
+                catch { }
             }
             catch
             {
@@ -265,7 +265,7 @@ namespace Magnet.BasicServices.Proxy.WCF
                     // Same long-poll cycle as the session notifications, but with its own lock and
                     // client, so one stream can fail without stopping the other.
                     _ChatServiceCallback = new ChannelClient<IChatService>(_ChatServiceChannelCallback);
-                    res = _ChatServiceCallback.Channel.BeginReceiveChatNotification(SessionID, OnReceiveChatNotification, SessionID);
+                    res = _ChatServiceCallback.Channel.BeginReceiveChatNotification(SessionID, r => { if (!r.CompletedSynchronously) OnReceiveChatNotification(r); }, SessionID);
                     if (res.CompletedSynchronously)
                         OnReceiveChatNotification(res);
                 }
@@ -295,7 +295,8 @@ namespace Magnet.BasicServices.Proxy.WCF
             catch (TimeoutException timeEx)
             {
                 AbortChatCallback();
-                this.BeginReceiveChatNotification((UInt64)Res.AsyncState);
+                try { this.BeginReceiveChatNotification((UInt64)Res.AsyncState); }
+                catch { }
             }
             catch
             {
