@@ -5,8 +5,8 @@
  * events and disposes the contexts. Each registered AutoCAD command is a static method that passes
  * a parameter string to one of the shared static command objects, whose CallExecute runs against
  * the current context. That context is recomputed whenever another drawing becomes current. The
- * menu customization file is loaded once the ribbon control has loaded, by queueing command-line
- * strings.
+ * menu customization file is loaded once the ribbon control has loaded, or at load when the ribbon
+ * already exists, by queueing command-line strings.
  */
 using Autodesk.AutoCAD.ApplicationServices;
 using Autodesk.AutoCAD.Customization;
@@ -102,8 +102,11 @@ public partial class PluginExtension : IExtensionApplication
             LoadPluginCommands();
 
             // The ribbon may not exist at load time. The customization load is therefore deferred
-            // until the palette set is created and its control has loaded.
+            // until the palette set is created and its control has loaded; a palette set that
+            // already exists was created before this load, so the file is loaded now.
             RibbonServices.RibbonPaletteSetCreated += OnRibbonPaletteSetCreated;
+            if (null != RibbonServices.RibbonPaletteSet)
+                SelvatroLoadCUI();
             
             Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.DocumentBecameCurrent += OnDocumentBecameCurrent;
             
