@@ -123,7 +123,8 @@ public partial class PluginExtension : IExtensionApplication
 		{
 			Trash.EmptyTrash();
 
-			RibbonServices.RibbonPaletteSet.RibbonControl.Loaded -= OnRibbonControlLoaded;
+			if (null != RibbonServices.RibbonPaletteSet)
+				RibbonServices.RibbonPaletteSet.RibbonControl.Loaded -= OnRibbonControlLoaded;
 			RibbonServices.RibbonPaletteSetCreated -= OnRibbonPaletteSetCreated;
 
 			Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.DocumentBecameCurrent -= OnDocumentBecameCurrent;
