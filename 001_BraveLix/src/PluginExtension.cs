@@ -278,6 +278,7 @@ public partial class PluginExtension : IExtensionApplication
                         // The registered file no longer exists on disk, so its entry is removed
                         // directly and not unloaded through the command line.
                         pcifc.RemoveAt(idx);
+                        cs.Save();
                     }
                 }
 

@@ -21,6 +21,9 @@ namespace Autodesk.AutoCAD.Customization
         }
 
         public PartialCuiFileCollection PartialCuiFiles { get; }
+
+        /// <summary>The partial file list is already the one kept for the process.</summary>
+        public bool Save() => true;
     }
 
     /// <summary>
