@@ -252,7 +252,7 @@ namespace Autodesk.AutoCAD.DatabaseServices
         public ObjectId AppendAttribute(AttributeReference attributeToAdd) => owner.Database.Add(attributeToAdd);
     }
 
-    /// <summary>An insert of a block definition at Position, rotated about the definition's origin.</summary>
+    /// <summary>An insert of a block definition at Position, scaled and rotated about the definition's origin.</summary>
     public class BlockReference : Entity, AcadBlockReference
     {
         public BlockReference(Point3d position, ObjectId blockTableRecord)
@@ -264,24 +264,26 @@ namespace Autodesk.AutoCAD.DatabaseServices
 
         public Point3d Position { get; set; }
         public double Rotation { get; set; }
+        public Scale3d ScaleFactors { get; set; } = new Scale3d(1);
         public ObjectId BlockTableRecord { get; }
         public AttributeCollection AttributeCollection { get; }
 
         DatabaseServices.BlockTableRecord Definition => (DatabaseServices.BlockTableRecord)BlockTableRecord.Object;
 
-        /// <summary>Definition to world: Position + R·(p − Origin).</summary>
+        /// <summary>Definition to world: Position + R·S·(p − Origin).</summary>
         public Matrix3d BlockTransform
         {
             get
             {
                 Point3d origin = Definition.Origin;
                 var move = new Vector3d(Position.X - origin.X, Position.Y - origin.Y, Position.Z - origin.Z);
-                return Matrix3d.Displacement(move) * Matrix3d.Rotation(Rotation, Vector3d.ZAxis, origin);
+                return Matrix3d.Displacement(move) * Matrix3d.Rotation(Rotation, Vector3d.ZAxis, origin) * Matrix3d.Scaling(ScaleFactors, origin);
             }
         }
 
         string AcadBlockReference.Name => Definition.Name;
         object AcadBlockReference.InsertionPoint => Position.ToArray();
+        double AcadBlockReference.XScaleFactor => ScaleFactors.X;
     }
 
     // Named by the plug-ins' type aliases only.

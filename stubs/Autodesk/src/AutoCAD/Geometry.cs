@@ -27,7 +27,21 @@ namespace Autodesk.AutoCAD.Geometry
     {
         public Vector3d(double x, double y, double z) { X = x; Y = y; Z = z; }
         public Vector3d(double[] xyz) : this(xyz[0], xyz[1], xyz[2]) { }
+        public static Vector3d XAxis => new Vector3d(1, 0, 0);
         public static Vector3d ZAxis => new Vector3d(0, 0, 1);
+        public double X { get; }
+        public double Y { get; }
+        public double Z { get; }
+        public double Length => Math.Sqrt(X * X + Y * Y + Z * Z);
+
+        /// <summary>Turned and scaled by the transform; its translation does not apply to a vector.</summary>
+        public Vector3d TransformBy(Matrix3d leftSide) => leftSide.Apply(this);
+    }
+
+    public struct Scale3d
+    {
+        public Scale3d(double factor) : this(factor, factor, factor) { }
+        public Scale3d(double x, double y, double z) { X = x; Y = y; Z = z; }
         public double X { get; }
         public double Y { get; }
         public double Z { get; }
@@ -43,6 +57,12 @@ namespace Autodesk.AutoCAD.Geometry
 
         public static Matrix3d Displacement(Vector3d vector) =>
             new Matrix3d(1, 0, 0, vector.X, 0, 1, 0, vector.Y, 0, 0, 1, vector.Z);
+
+        /// <summary>Scales by scaleAll about center.</summary>
+        public static Matrix3d Scaling(double scaleAll, Point3d center) => Scaling(new Scale3d(scaleAll), center);
+
+        internal static Matrix3d Scaling(Scale3d scale, Point3d center) =>
+            new Matrix3d(scale.X, 0, 0, center.X * (1 - scale.X), 0, scale.Y, 0, center.Y * (1 - scale.Y), 0, 0, scale.Z, center.Z * (1 - scale.Z));
 
         /// <summary>Right-hand rotation by angle (radians) about the axis through center.</summary>
         public static Matrix3d Rotation(double angle, Vector3d axis, Point3d center)
@@ -68,6 +88,9 @@ namespace Autodesk.AutoCAD.Geometry
         }
 
         internal Point3d Apply(Point3d p) => new Point3d(Row(0, p), Row(1, p), Row(2, p));
+
+        internal Vector3d Apply(Vector3d v) =>
+            new Vector3d(m[0] * v.X + m[1] * v.Y + m[2] * v.Z, m[4] * v.X + m[5] * v.Y + m[6] * v.Z, m[8] * v.X + m[9] * v.Y + m[10] * v.Z);
 
         double Row(int i, Point3d p) => m[i * 4] * p.X + m[i * 4 + 1] * p.Y + m[i * 4 + 2] * p.Z + m[i * 4 + 3];
     }

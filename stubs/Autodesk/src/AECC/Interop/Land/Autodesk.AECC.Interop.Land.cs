@@ -197,9 +197,10 @@ namespace Autodesk.AECC.Interop.Land
         double MarkerSize { get; set; }
     }
 
-    /// <summary>Add throws for a name in use.</summary>
+    /// <summary>The indexer throws for a missing name, Add for a name in use.</summary>
     public interface AeccPointStyles
     {
+        AeccPointStyle this[object index] { get; }
         AeccPointStyle Add(string name);
     }
 
@@ -236,9 +237,10 @@ namespace Autodesk.AECC.Interop.Land
         AeccLabelStyleTextComponents TextComponents { get; }
     }
 
-    /// <summary>Add throws for a name in use.</summary>
+    /// <summary>The indexer throws for a missing name, Add for a name in use.</summary>
     public interface AeccLabelStyles
     {
+        AeccLabelStyle this[object index] { get; }
         AeccLabelStyle Add(string name);
     }
 

@@ -176,11 +176,13 @@ namespace Autodesk.AECC.Interop.Land
 
     internal class CivilPointStyles : CivilStyles<CivilPointStyle>, AeccPointStyles
     {
+        AeccPointStyle AeccPointStyles.this[object index] => this[index];
         AeccPointStyle AeccPointStyles.Add(string name) => Add(name);
     }
 
     internal class CivilLabelStyles : CivilStyles<CivilLabelStyle>, AeccLabelStyles
     {
+        AeccLabelStyle AeccLabelStyles.this[object index] => this[index];
         AeccLabelStyle AeccLabelStyles.Add(string name) => Add(name);
     }
 

@@ -26,6 +26,7 @@ namespace Autodesk.AutoCAD.Interop.Common
         /// <summary>A boxed double[3].</summary>
         object InsertionPoint { get; }
         double Rotation { get; }
+        double XScaleFactor { get; }
     }
 
     /// <summary>
