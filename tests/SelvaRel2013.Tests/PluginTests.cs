@@ -199,17 +199,19 @@ namespace SelvaRel.Tests
         {
             m_Plugin.TopsurvPolylineBlock_Create(h, "TPB", "TOP", 100, 50, 7, 0x0000FF, 1, 1, false, out long line);
             m_Plugin.Polyline_AddPoint(h, line, 105, 52, 7, 0);
-            m_Plugin.TopsurvArcBlock_Create(h, "TAB", "TOP", 110, 55, 8, 4, 0, Math.PI, 0x00FF00, 0, 1, out long arc);
-            m_Plugin.TopsurvCircleBlock_Create(h, "TCB", "TOP", 120, 60, 9, 2, 0xFF0000, 0, 1, out long circle);
+            BlockReference arcBlock = Entity<BlockReference>(m_Plugin.TopsurvArcBlock_Create(h, "TAB", "TOP", 110, 55, 8, 4, 0, Math.PI, 0x00FF00, 0, 1, out long arc));
+            arcBlock.Rotation = Math.PI / 2;
+            arcBlock.ScaleFactors = new Scale3d(2);
+            Entity<BlockReference>(m_Plugin.TopsurvCircleBlock_Create(h, "TCB", "TOP", 120, 60, 9, 2, 0xFF0000, 0, 1, out long circle)).ScaleFactors = new Scale3d(2);
             Reopen();
 
             m_Plugin.Polyline_Get(h, Assert.Single(Ids(m_Plugin.Polyline_GetObjectIdCollection(h))), out _, out _, out int color, out _, out _, out _, out _, out int count);
             m_Plugin.Polyline_GetPoint(h, 0, 0, false, out double n, out double e, out double z, out _);
             Assert.Equal((0x0000FF, 1, 105.0, 52.0, 7.0), (color, count, n, e, z));
-            m_Plugin.Arc_Get(h, Assert.Single(Ids(m_Plugin.Arc_GetObjectIdCollection(h))), out _, out _, out n, out e, out _, out _, out _, out double radius, out color, out _, out _);
-            Assert.Equal((110.0, 55.0, 4.0, 0x00FF00), (n, e, radius, color));
+            m_Plugin.Arc_Get(h, Assert.Single(Ids(m_Plugin.Arc_GetObjectIdCollection(h))), out _, out _, out n, out e, out _, out double start, out double end, out double radius, out color, out _, out _);
+            Assert.Equal((110.0, 55.0, Math.PI / 2, 3 * Math.PI / 2, 8.0, 0x00FF00), (n, e, start, end, radius, color));
             m_Plugin.Circle_Get(h, Assert.Single(Ids(m_Plugin.Circle_GetObjectIdCollection(h))), out _, out _, out n, out e, out _, out radius, out color, out _, out _);
-            Assert.Equal((120.0, 60.0, 2.0, 0xFF0000), (n, e, radius, color));
+            Assert.Equal((120.0, 60.0, 4.0, 0xFF0000), (n, e, radius, color));
         }
 
         [Fact]

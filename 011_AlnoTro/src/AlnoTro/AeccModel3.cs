@@ -511,12 +511,13 @@ namespace AlnoTro {
                 // Arcs carry no name, and style and width are always reported as 0.
                 m_Name = System.String.Empty;
                 m_LayerName = arc.Layer;
-                // Only the center is transformed. Angles and radius are copied as stored on the
-                // arc.
+                // The center is transformed, and the angles and radius take the transform's
+                // rotation and scale.
+                AG.Vector3d x_axis = AG.Vector3d.XAxis.TransformBy(transform);
                 m_Center = new CoordPoint(arc.Center.TransformBy(transform));
-                m_StartAngle = arc.StartAngle;
-                m_EndAngle = arc.EndAngle;
-                m_Radius = arc.Radius;
+                m_StartAngle = arc.StartAngle + Math.Atan2(x_axis.Y, x_axis.X);
+                m_EndAngle = arc.EndAngle + Math.Atan2(x_axis.Y, x_axis.X);
+                m_Radius = arc.Radius * x_axis.Length;
                 // The color is read back as the Win32 colour that Create takes.
                 m_Color = WelneNix.Conversions.ConvertFromSystemColor(arc.Color.ColorValue);
                 m_Style = 0;

@@ -218,8 +218,8 @@ namespace AlnoTro
          // get the block table record so we can search the block
          BlockTableRecord btr = session.CurrentTransaction.GetObject( br.BlockTableRecord, OpenMode.ForWrite ) as BlockTableRecord;
 
-         // The transform maps block-definition coordinates to world. Only the centre is
-         // transformed, so the radius stays unscaled when the reference is scaled.
+         // The transform maps block-definition coordinates to world; the centre is moved by it and
+         // the radius scaled by it.
          Autodesk.AutoCAD.Geometry.Matrix3d mat_transform = br.BlockTransform;
 
          // Look for circle and arcs
@@ -294,14 +294,14 @@ namespace AlnoTro
          /// Constructor for the circle representation
          /// </summary>
          /// <param name="circle">The circle upon which to base the construction</param>
-         /// <param name="transform">The transform applied to the circle's center</param>
+         /// <param name="transform">The transform applied to the circle's center and radius</param>
          public InternalRepresentation( Autodesk.AutoCAD.DatabaseServices.Circle circle, Autodesk.AutoCAD.Geometry.Matrix3d transform )
          {
             m_Name = string.Empty;
             m_LayerName = circle.Layer;
 
             m_Center = new CoordPoint(circle.Center.TransformBy( transform ));
-            m_Radius = circle.Radius;
+            m_Radius = circle.Radius * Autodesk.AutoCAD.Geometry.Vector3d.XAxis.TransformBy( transform ).Length;
 
             // The colour is stored as the Win32 colour of the resolved colour value, not as a
             // colour index or a ByLayer flag.
