@@ -13,9 +13,9 @@ namespace WelneNix
         public static int HandleToObjectId(long handle) { return ((int)handle); }  // risky!!!!
 
         /// <summary>
-        /// Builds the block reference placement: rotate about the block origin by the insertion
-        /// rotation, then shift by insertion point minus block origin. Any COM or indexing failure
-        /// yields the identity matrix.
+        /// Builds the block reference placement: scale and rotate about the block origin by the
+        /// insertion scale and rotation, then shift by insertion point minus block origin. Any COM or
+        /// indexing failure yields the identity matrix.
         /// </summary>
         public static Matrix3d GetTransformMatrix(Autodesk.AutoCAD.Interop.Common.AcadBlockReference br, Autodesk.AutoCAD.Interop.Common.AcadBlock block)
         {
@@ -31,10 +31,10 @@ namespace WelneNix
                 Point3d blockOrigin3D = new Point3d();
                 blockOrigin3D = new Point3d(to3DBlockOrigin);
 
-                Matrix3d mat0 = Matrix3d.Rotation(br.Rotation, Vector3d.ZAxis, new Point3d(block_pos));
+                Matrix3d mat0 = Matrix3d.Rotation(br.Rotation, Vector3d.ZAxis, new Point3d(block_pos)) * Matrix3d.Scaling(br.XScaleFactor, new Point3d(block_pos));
                 Matrix3d mat1 = Matrix3d.Displacement(new Vector3d(to3DBlockOrigin));
-                // Rotation is applied first, then the displacement; e.g. insertion (10,5,0),
-                // origin (2,1,0) rotates about (2,1,0) then moves by (8,4,0).
+                // Scale and rotation are applied first, then the displacement; e.g. insertion
+                // (10,5,0), origin (2,1,0) scales and rotates about (2,1,0) then moves by (8,4,0).
                 Matrix3d mat2 = mat1 * mat0;
 
                 return mat2;

@@ -51,9 +51,9 @@ namespace WelneNix
                     dTrans[i] = dPt1[i] - dPt2[i];
                 Point3d pt1 = new Point3d(dTrans);    // new insert point
 
-                // Rotation is about the block origin on Z, then translation is applied, since
-                // mTrans * mRot rotates first.
-                Matrix3d mRot = Matrix3d.Rotation(br.Rotation, Vector3d.ZAxis, new Point3d(dPt2));
+                // Scale and rotation are about the block origin (rotation on Z), then translation
+                // is applied, since mTrans * mRot scales and rotates first.
+                Matrix3d mRot = Matrix3d.Rotation(br.Rotation, Vector3d.ZAxis, new Point3d(dPt2)) * Matrix3d.Scaling(br.XScaleFactor, new Point3d(dPt2));
                 Matrix3d mTrans = Matrix3d.Displacement(new Vector3d(dTrans));
 
                 Matrix3d mat = mTrans * mRot;
