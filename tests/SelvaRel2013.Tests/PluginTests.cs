@@ -273,11 +273,13 @@ namespace SelvaRel.Tests
         [Fact]
         public void FacesOfTheDrawingAreRead()
         {
-            AppendToModelSpace(new Face(new Point3d(50, 100, 7), new Point3d(60, 100, 8), new Point3d(55, 110, 9), new Point3d(55, 110, 9), true, true, true, true));
+            AppendToModelSpace(new Face(new Point3d(50, 100, 7), new Point3d(60, 100, 8), new Point3d(55, 110, 9), new Point3d(45, 110, 6), true, true, true, true));
             long id = Assert.Single(Ids(m_Plugin.Face3D_GetObjectIdCollection(h)));
             m_Plugin.Face3D_Get(h, id, out _, out string layer);
             m_Plugin.Face3D_GetVertex(h, id, 2, out double n, out double e, out double z);
             Assert.Equal(("0", 110.0, 55.0, 9.0), (layer, n, e, z));
+            m_Plugin.Face3D_GetVertex(h, id, 3, out n, out e, out z);
+            Assert.Equal((110.0, 45.0, 6.0), (n, e, z));
         }
 
         [Fact]

@@ -684,7 +684,7 @@ namespace AlnoTro
         }
 
         /// <summary>
-        /// vertex_id ranges over what the snapshot stored, which is indices 0 to 2. Any other value
+        /// vertex_id ranges over what the snapshot stored, which is indices 0 to 3. Any other value
         /// throws from the list indexer.
         /// </summary>
         public static void GetVertex(Int32 hSession, Int64 handle, Int16 vertex_id, out Double n, out Double e, out Double h)
@@ -712,8 +712,9 @@ namespace AlnoTro
                 m_Name = String.Empty;
                 m_LayerName = face.Layer;
 
-                // Corners 0 to 2 are read and stored, so each snapshot holds three vertices.
-                for (Int16 i = 0; i < 3; ++i)
+                // Corners 0 to 3 are read and stored, so each snapshot holds four vertices; a
+                // triangle repeats its third corner as the fourth.
+                for (Int16 i = 0; i < 4; ++i)
                 {
                     Autodesk.AutoCAD.Geometry.Point3d src = face.GetVertexAt(i);
                     Vertex v;
