@@ -137,11 +137,13 @@ namespace SelvaRel.Tests
             m_Plugin.PointStyle_CreateDefinitions(h);
             m_Plugin.AeccPoint_Create(h, "P1", "CIV", "oak", 100, 50, 7, -1, 2);
             Reopen();
+            m_Plugin.PointStyle_CreateDefinitions(h);
+            m_Plugin.AeccPoint_Create(h, "P2", "CIV", "elm", 110, 55, 9, -1, 2);
 
             Assert.Equal(("", "0", 100.0, 50.0, 7.0), Point(Assert.Single(Ids(m_Plugin.Point_GetObjectIdCollection(h)))));
-            AeccPoint civil = ((AeccDocument)((AcadDocuments)Application.DocumentManager).Item(m_Drawing.Name)).Points.Cast<AeccPoint>().Single();
-            Assert.Equal("SELVATRO_CROSS", civil.Style.MarkerSymbolName);
-            Assert.Equal(3, civil.LabelStyle.TextComponents.Count);
+            AeccPoint[] civil = ((AeccDocument)((AcadDocuments)Application.DocumentManager).Item(m_Drawing.Name)).Points.Cast<AeccPoint>().ToArray();
+            Assert.Equal(new[] { "SELVATRO_CROSS", "SELVATRO_CROSS" }, civil.Select(point => point.Style?.MarkerSymbolName));
+            Assert.Equal(3, civil[0].LabelStyle.TextComponents.Count);
         }
 
         [Fact]

@@ -63,7 +63,17 @@ namespace AlnoTro
 			// The style name includes the symbol name, so each symbol type gets its own style.
 			string style_name = "MAGNET Point Style - " + symbol_name;
 			AeccPointStyles point_styles = acc_doc.PointStyles;
-			AeccPointStyle pt_style = point_styles.Add(style_name);
+			// A drawing that already has the style, e.g. from an earlier session, keeps it; only a
+			// missing one is added.
+			AeccPointStyle pt_style;
+			try
+			{
+				pt_style = point_styles[style_name];
+			}
+			catch
+			{
+				pt_style = point_styles.Add(style_name);
+			}
 
 			pt_style.MarkerType = AeccMarkerDisplayType.aeccMarkerDisplayBlock;
 			pt_style.MarkerSymbolName = symbol_name;
@@ -85,7 +95,16 @@ namespace AlnoTro
 			AeccDocument acc_doc = (AeccDocument)aeccApp.ActiveDocument;
 			string style_name = "MAGNET Point Label Style";
 			AeccLabelStyles point_label_styles = acc_doc.PointLabelStyles;
-			AeccLabelStyle password_label_style = point_label_styles.Add(style_name);
+			// A drawing that already has the style keeps it; only a missing one is added.
+			AeccLabelStyle password_label_style;
+			try
+			{
+				password_label_style = point_label_styles[style_name];
+			}
+			catch
+			{
+				password_label_style = point_label_styles.Add(style_name);
+			}
 
 			int num_text_comps = password_label_style.TextComponents.Count;
 			// Removes existing components from last to first so the indices of the remaining ones

@@ -62,9 +62,17 @@ namespace AlnoTro
 
 			string style_name = "MAGNET Point Style - " + symbol_name;
 			AeccPointStyles ps = uiDoc.PointStyles;
-			// Add uses a fixed per-symbol name, so the style name must be unique in the drawing
-			// for this call to succeed.
-			AeccPointStyle s = ps.Add(style_name);
+			// The name is fixed per symbol, so a drawing that already has the style, e.g. from an
+			// earlier session, keeps it; only a missing one is added.
+			AeccPointStyle s;
+			try
+			{
+				s = ps[style_name];
+			}
+			catch
+			{
+				s = ps.Add(style_name);
+			}
 
 			s.MarkerType = AeccMarkerDisplayType.aeccUseSymbolForMarker;
 			s.MarkerSymbolName = symbol_name;
@@ -85,7 +93,16 @@ namespace AlnoTro
 
 			string style_name = "MAGNET Point Label Style";
 			AeccLabelStyles ls = uiDoc.PointLabelStyles;
-			AeccLabelStyle s = ls.Add(style_name);
+			// A drawing that already has the style keeps it; only a missing one is added.
+			AeccLabelStyle s;
+			try
+			{
+				s = ls[style_name];
+			}
+			catch
+			{
+				s = ls.Add(style_name);
+			}
 
 			// remove all text components
 			int count = s.TextComponents.Count;
