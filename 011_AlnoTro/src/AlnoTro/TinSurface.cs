@@ -128,7 +128,7 @@ namespace AlnoTro
                 iDStyle = iStyle.TriangleStyle.DisplayStylePlan;
                 iDStyle.Visible = true;
 
-                iStyle.BoundaryStyle.DisplayExteriorBoundaries = false;
+                iStyle.BoundaryStyle.DisplayExteriorBoundaries = true;
                 iDStyle = iStyle.BoundaryStyle.DisplayStylePlan;
                 iDStyle.Visible = true;
 
