@@ -435,7 +435,7 @@ namespace AlnoTro {
             
             // Each reference is handled on its own, so a block inserted twice yields its arcs
             // twice, each with that insertion's transform.
-            ADB.BlockTableRecord btr = session.CurrentTransaction.GetObject(br.BlockTableRecord, ADB.OpenMode.ForWrite) as ADB.BlockTableRecord;
+            ADB.BlockTableRecord btr = session.CurrentTransaction.GetObject(br.BlockTableRecord, ADB.OpenMode.ForRead) as ADB.BlockTableRecord;
             // BlockTransform maps block-definition coordinates to drawing space for this
             // reference.
             AG.Matrix3d transform = br.BlockTransform;

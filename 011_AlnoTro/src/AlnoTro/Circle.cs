@@ -216,7 +216,7 @@ namespace AlnoTro
       private static void ExtractCircles( BlockReference br, Civil3DSession session, ArrayList list )
       {
          // get the block table record so we can search the block
-         BlockTableRecord btr = session.CurrentTransaction.GetObject( br.BlockTableRecord, OpenMode.ForWrite ) as BlockTableRecord;
+         BlockTableRecord btr = session.CurrentTransaction.GetObject( br.BlockTableRecord, OpenMode.ForRead ) as BlockTableRecord;
 
          // The transform maps block-definition coordinates to world; the centre is moved by it and
          // the radius scaled by it.

@@ -145,7 +145,7 @@ namespace AlnoTro
         private static void ExtractPoints(Autodesk.AutoCAD.DatabaseServices.BlockReference br, Civil3DSession session, System.Collections.ArrayList list)
         {
             Autodesk.AutoCAD.DatabaseServices.BlockTableRecord blockTableRecord =
-                (session.CurrentTransaction.GetObject(br.BlockTableRecord, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite)
+                (session.CurrentTransaction.GetObject(br.BlockTableRecord, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead)
                 as Autodesk.AutoCAD.DatabaseServices.BlockTableRecord);
             // BlockTransform maps block-definition coordinates to world coordinates, covering this
             // reference's insertion point, scale and rotation. A point at (1,0,0) in the
@@ -399,7 +399,7 @@ namespace AlnoTro
         private static void ExtractPolyfaces(Autodesk.AutoCAD.DatabaseServices.BlockReference br, Civil3DSession session, System.Collections.ArrayList list)
         {
             Autodesk.AutoCAD.DatabaseServices.BlockTableRecord blockTableRecord =
-                (session.CurrentTransaction.GetObject(br.BlockTableRecord, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite)
+                (session.CurrentTransaction.GetObject(br.BlockTableRecord, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead)
                 as Autodesk.AutoCAD.DatabaseServices.BlockTableRecord);
             // Vertices of meshes inside the block are mapped through this transform. Face indices
             // refer to vertex positions, so they need no transform.
@@ -657,7 +657,7 @@ namespace AlnoTro
         private static void ExtractFaces(Autodesk.AutoCAD.DatabaseServices.BlockReference br, Civil3DSession session, System.Collections.ArrayList list)
         {
             Autodesk.AutoCAD.DatabaseServices.BlockTableRecord blockTableRecord =
-                (session.CurrentTransaction.GetObject(br.BlockTableRecord, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite)
+                (session.CurrentTransaction.GetObject(br.BlockTableRecord, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead)
                 as Autodesk.AutoCAD.DatabaseServices.BlockTableRecord);
             Autodesk.AutoCAD.Geometry.Matrix3d blockTransform = br.BlockTransform;
 

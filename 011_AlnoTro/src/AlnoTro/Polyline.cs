@@ -425,7 +425,7 @@ namespace AlnoTro
 		/// </summary>
 		private static void ExtractBlocks(BlockReference br, Civil3DSession session, ArrayList list)
 		{
-			BlockTableRecord btrecord = session.CurrentTransaction.GetObject(br.BlockTableRecord, OpenMode.ForWrite) as BlockTableRecord;
+			BlockTableRecord btrecord = session.CurrentTransaction.GetObject(br.BlockTableRecord, OpenMode.ForRead) as BlockTableRecord;
 			Matrix3d matrix = br.BlockTransform;
 
 			foreach (ObjectId objId in btrecord)
