@@ -514,9 +514,10 @@ namespace AlnoTro {
                 // The center is transformed, and the angles and radius take the transform's
                 // rotation and scale.
                 AG.Vector3d x_axis = AG.Vector3d.XAxis.TransformBy(transform);
+                double rotation = Math.Atan2(x_axis.Y, x_axis.X);
                 m_Center = new CoordPoint(arc.Center.TransformBy(transform));
-                m_StartAngle = arc.StartAngle + Math.Atan2(x_axis.Y, x_axis.X);
-                m_EndAngle = arc.EndAngle + Math.Atan2(x_axis.Y, x_axis.X);
+                m_StartAngle = arc.StartAngle + rotation;
+                m_EndAngle = arc.EndAngle + rotation;
                 m_Radius = arc.Radius * x_axis.Length;
                 // The color is read back as the Win32 colour that Create takes.
                 m_Color = WelneNix.Conversions.ConvertFromSystemColor(arc.Color.ColorValue);
