@@ -1,4 +1,4 @@
-// The survey application's part for the Civil 3D bridge (010): creates the client API object,
+// The survey application's part for the Civil 3D bridge (IEPlugin2013): creates the client API object,
 // starts the CAD (here its stand-in, in this process), opens a session on its drawing, creates
 // what the data file lists, then reads the drawing back through the API and prints it in the
 // data file's form.

@@ -1,6 +1,6 @@
 namespace SelvaRel.Tests
 {
-    /// <summary>The 2013 components, by the ProgIDs the client API (010) asks for, as it spells them.</summary>
+    /// <summary>The 2013 components, by the ProgIDs the client API (IEPlugin2013) asks for, as it spells them.</summary>
     public partial class PluginTests
     {
         const string SessionProgId = "SelvaRel2013.CSelvatroToCivil3dConnectSessionImpl2013";

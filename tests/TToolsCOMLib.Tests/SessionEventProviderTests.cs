@@ -8,7 +8,7 @@ using Xunit;
 namespace TToolsCOMLib.Tests
 {
     /// <summary>
-    /// 006's session event provider, joined as the runtime joins it to a COM object's events: built
+    /// TToolsCOMLib's session event provider, joined as the runtime joins it to a COM object's events: built
     /// from the _Event interface's ComEventInterface attribute, with the tools application's
     /// session as its connection point container.
     /// </summary>
