@@ -201,9 +201,8 @@ namespace SoldaVio
                 // When no instance is running the HWND access throws, which is logged and yields
                 // 0.
                 AcadApplication acad = WelneNix.Services.GetOrCreateAcadInstance(false);
-                long acad_long = acad.HWND;
 
-                return acad_long;
+                return acad.HWND;
             }
             catch (Exception ex)
             {
