@@ -107,15 +107,15 @@ namespace QuariTra
             if (aecc_app != null)
             {
                 IAeccDocument doc = (IAeccDocument)aecc_app.ActiveDocument;
-                IAeccDatabase doc_points = (IAeccDatabase)aecc_app.ActiveDocument.Database;
+                IAeccDatabase db = (IAeccDatabase)aecc_app.ActiveDocument.Database;
 
-                if (doc_points != null)
+                if (db != null)
                 {
                     // Turns the stored handle back into an object id for this session before
                     // lookup.
                     int id = WelneNix.AeccDatabaseServices.HandleToObjectId(point_id);
 
-                    AeccPoint point = (AeccPoint)doc_points.ObjectIdToObject(id);
+                    AeccPoint point = (AeccPoint)db.ObjectIdToObject(id);
 
                     if (point != null)
                     {
