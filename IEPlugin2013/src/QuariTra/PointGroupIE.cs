@@ -19,12 +19,12 @@ namespace QuariTra
             // through the ProgID that the utility returns.
             AcadApplication app = WelneNix.Services.GetOrCreateAcadInstance(true);
 
-            AeccApplication acad = (AeccApplication)app.GetInterfaceObject(WelneNix.Services.GetAeccApplicationString());
+            AeccApplication aecc_app = (AeccApplication)app.GetInterfaceObject(WelneNix.Services.GetAeccApplicationString());
 
-            if (acad != null)
+            if (aecc_app != null)
             {
-                var acDocument = (IAeccDocument)acad.ActiveDocument;
-                var acDB = (IAeccDatabase)acad.ActiveDocument.Database;
+                var acDocument = (IAeccDocument)aecc_app.ActiveDocument;
+                var acDB = (IAeccDatabase)aecc_app.ActiveDocument.Database;
 
                 if (acDocument != null)
                 {
@@ -55,12 +55,12 @@ namespace QuariTra
         {
             AcadApplication app = WelneNix.Services.GetOrCreateAcadInstance(true);
 
-            AeccApplication acad = (AeccApplication)app.GetInterfaceObject(WelneNix.Services.GetAeccApplicationString());
+            AeccApplication aecc_app = (AeccApplication)app.GetInterfaceObject(WelneNix.Services.GetAeccApplicationString());
 
-            if (acad != null)
+            if (aecc_app != null)
             {
-                var acDocument = (IAeccDocument)acad.ActiveDocument;
-                var acDB = (IAeccDatabase)acad.ActiveDocument.Database;
+                var acDocument = (IAeccDocument)aecc_app.ActiveDocument;
+                var acDB = (IAeccDatabase)aecc_app.ActiveDocument.Database;
 
                 if (acDB != null)
                 {
