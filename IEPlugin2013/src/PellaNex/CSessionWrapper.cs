@@ -303,14 +303,12 @@ namespace PellaNex
 
                     if (app_object != null)
                     {
-                        SelvaRel.ISelvatroToCivil3DSettings session
+                        SelvaRel.ISelvatroToCivil3DSettings settings
 
                                      = (SelvaRel.ISelvatroToCivil3DSettings)app_object;
 
 
-                        // The local is named session although it holds the settings interface; the
-                        // session itself is identified only by hSession.
-                        session.Settings_SetDistanceUnits(hSession, units);
+                        settings.Settings_SetDistanceUnits(hSession, units);
                     }
                 }
             }
@@ -346,12 +344,12 @@ namespace PellaNex
 
                     if (app_object != null)
                     {
-                        SelvaRel.ISelvatroToCivil3DSettings session
+                        SelvaRel.ISelvatroToCivil3DSettings settings
 
                                      = (SelvaRel.ISelvatroToCivil3DSettings)app_object;
 
 
-                        session.Settings_SetAngleUnits(hSession, units);
+                        settings.Settings_SetAngleUnits(hSession, units);
                     }
                 }
             }
@@ -389,12 +387,12 @@ namespace PellaNex
                     if (app_object != null)
 
                     {
-                        SelvaRel.ISelvatroToCivil3DSettings session
+                        SelvaRel.ISelvatroToCivil3DSettings settings
 
                                      = (SelvaRel.ISelvatroToCivil3DSettings)app_object;
 
 
-                        session.GlobalSettings_SetTextSize(hSession, text_size);
+                        settings.GlobalSettings_SetTextSize(hSession, text_size);
                     }
                 }
             }
@@ -432,14 +430,14 @@ namespace PellaNex
 
                     if (app_object != null)
                     {
-                        SelvaRel.ISelvatroToCivil3DSettings session
+                        SelvaRel.ISelvatroToCivil3DSettings settings
 
                                      = (SelvaRel.ISelvatroToCivil3DSettings)app_object;
 
 
                         // The plugin declares this parameter as out; the 0 assigned above remains
                         // only when the plugin cannot be reached.
-                        session.Settings_GetDistanceUnits(hSession, out units);
+                        settings.Settings_GetDistanceUnits(hSession, out units);
                     }
                 }
             }
@@ -476,12 +474,12 @@ namespace PellaNex
 
                     if (app_object != null)
                     {
-                        SelvaRel.ISelvatroToCivil3DSettings session
+                        SelvaRel.ISelvatroToCivil3DSettings settings
 
                                      = (SelvaRel.ISelvatroToCivil3DSettings)app_object;
 
 
-                        session.Settings_GetAngleUnits(hSession, out units);
+                        settings.Settings_GetAngleUnits(hSession, out units);
                     }
                 }
             }
