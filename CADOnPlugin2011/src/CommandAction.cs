@@ -74,9 +74,9 @@ namespace BraveLix
                 else
                     m_CurrentAction = null;
             }
-            catch (System.Exception exeption)
+            catch (System.Exception exception)
             {
-                Trace.Message(exeption);
+                Trace.Message(exception);
                 m_CurrentAction = null;
             }
         }
