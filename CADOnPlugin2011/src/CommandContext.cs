@@ -202,8 +202,7 @@ namespace BraveLix
             SelvatroCommand selvatroCommand = co[command_id] as SelvatroCommand;
             if (selvatroCommand != null)
             {
-                string param = cmd_param;
-                return selvatroCommand.get_CanExecute(param);
+                return selvatroCommand.get_CanExecute(cmd_param);
             }
             return false;
         }
