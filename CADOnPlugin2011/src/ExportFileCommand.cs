@@ -74,18 +74,15 @@ namespace BraveLix
 		private void ExportDrawingToSelvatroToolsProject( CommandContext context, object parameter, out PluginCommandResult result )
 		{
 			object command_result = null;
-            string cmd_sfx = "Silent";
-			context.ExecuteSelvatroToolsCommand( "{41DE9D62-D3E5-4df8-AEF6-139C4400E6C3}.0", cmd_sfx, out command_result );
+			context.ExecuteSelvatroToolsCommand( "{41DE9D62-D3E5-4df8-AEF6-139C4400E6C3}.0", "Silent", out command_result );
 			result = new SelvatroToolsCommandResult( context, command_result );
 		}
 
 		private void ExportSelvatroToolsProjectToFile( CommandContext context, object parameter, out PluginCommandResult result )
 		{
 			object command_result = null;
-			
-			string filename = parameter as string;
 
-            context.ExecuteSelvatroToolsCommand("{64F898BB-C459-4c6d-BCE3-0A650EA52099}.0", filename, out command_result);
+            context.ExecuteSelvatroToolsCommand("{64F898BB-C459-4c6d-BCE3-0A650EA52099}.0", parameter as string, out command_result);
             // A null command result gives a null step result and is not wrapped.
             if ( null == command_result )
             {

@@ -84,9 +84,8 @@ namespace BraveLix
         {
             Trace.Message("ImportSelvatroToolsProjectToDrawing\n");
 			object command_result = null;
-            string cmd_sfx = "Silent";
             // "Silent" is sent as the argument, as in the export step that copies the drawing.
-            context.ExecuteSelvatroToolsCommand("{DC283591-F00D-432a-98EC-82BBBB1CE2E1}.0", cmd_sfx, out command_result);
+            context.ExecuteSelvatroToolsCommand("{DC283591-F00D-432a-98EC-82BBBB1CE2E1}.0", "Silent", out command_result);
 
             if (null == command_result)
 			{
