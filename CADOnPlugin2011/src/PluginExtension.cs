@@ -288,16 +288,16 @@ public partial class PluginExtension : IExtensionApplication
                 // this cuiload is queued after it.
                 Document doc0 = Autodesk.AutoCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument;
 
-                object cmd_echo0 = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("CMDECHO");
-                object dialog_mode0 = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("FILEDIA");
+                object cmd_echo = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("CMDECHO");
+                object dialog_mode = Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable("FILEDIA");
                 Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable("CMDECHO", 0);
                 Autodesk.AutoCAD.ApplicationServices.Application.SetSystemVariable("FILEDIA", 0);
 
                 // The path is quoted so a folder name with spaces reaches cuiload as one argument;
                 // the trailing space ends the command input.
                 doc0.SendStringToExecute("_.cuiload \"" + file_path + "\" ", false, false, false);
-                doc0.SendStringToExecute("(setvar \"FILEDIA\" " + dialog_mode0.ToString() + ")(princ) ", false, false, false);
-                doc0.SendStringToExecute("(setvar \"CMDECHO\" " + cmd_echo0.ToString() + ")(princ) ", false, false, false);
+                doc0.SendStringToExecute("(setvar \"FILEDIA\" " + dialog_mode.ToString() + ")(princ) ", false, false, false);
+                doc0.SendStringToExecute("(setvar \"CMDECHO\" " + cmd_echo.ToString() + ")(princ) ", false, false, false);
             }
             catch (System.Exception e)
             {
