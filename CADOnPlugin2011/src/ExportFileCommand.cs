@@ -49,10 +49,10 @@ namespace BraveLix
 
 			try 
 			{
-                string job_file_guid_path = Path.GetTempFileName();
-                File.Delete(job_file_guid_path);
+                string temp_file_path = Path.GetTempFileName();
+                File.Delete(temp_file_path);
 
-                string project_path = Path.ChangeExtension(job_file_guid_path, ".mjt");
+                string project_path = Path.ChangeExtension(temp_file_path, ".mjt");
 				string project_name = Path.GetFileNameWithoutExtension(project_path);
 				string project_dir = Path.GetDirectoryName(project_path);
 

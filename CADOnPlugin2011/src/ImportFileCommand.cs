@@ -45,10 +45,10 @@ namespace BraveLix
 			result = new CreateSelvatroToolsProjectCommandResult(context);
 			try 
 			{
-                string job_file_guid_path = Path.GetTempFileName();
-				File.Delete(job_file_guid_path);
+                string temp_file_path = Path.GetTempFileName();
+				File.Delete(temp_file_path);
 
-                string project_path = Path.ChangeExtension(job_file_guid_path, ".mjt");
+                string project_path = Path.ChangeExtension(temp_file_path, ".mjt");
 				string project_name = Path.GetFileNameWithoutExtension(project_path);
 				string project_dir = Path.GetDirectoryName(project_path);
 
