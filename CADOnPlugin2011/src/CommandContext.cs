@@ -182,8 +182,8 @@ namespace BraveLix
         {
             obj = null;
             Trace.Message("Looking for command " + command_id + "\n");
-            CommandsCollection co = this.m_Extension.Application.Commands as CommandsCollection;
-            SelvatroCommand selvatroCommand = co[command_id] as SelvatroCommand;
+            CommandsCollection commands = this.m_Extension.Application.Commands as CommandsCollection;
+            SelvatroCommand selvatroCommand = commands[command_id] as SelvatroCommand;
             if (selvatroCommand != null)
             {
                 Trace.Message("Executing command: {" + command_id + "}, " + selvatroCommand.Name + ", Param:" + cmd_param + "\n");
@@ -198,8 +198,8 @@ namespace BraveLix
         public bool CanExecuteSelvatroToolsCommand(string command_id, string cmd_param)
         {
             Trace.Message("Looking for command " + command_id + "\n");
-            CommandsCollection co = this.m_Extension.Application.Commands as CommandsCollection;
-            SelvatroCommand selvatroCommand = co[command_id] as SelvatroCommand;
+            CommandsCollection commands = this.m_Extension.Application.Commands as CommandsCollection;
+            SelvatroCommand selvatroCommand = commands[command_id] as SelvatroCommand;
             if (selvatroCommand != null)
             {
                 return selvatroCommand.get_CanExecute(cmd_param);
