@@ -55,26 +55,26 @@ namespace TToolsCOMLib
     [Guid("7FA8FCAD-30D0-4200-AC5E-8D0B8EEE65FC"), InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface _ISelvatroSessionEvents
     {
-        void OnSessionStarted(object a);
+        void OnSessionStarted(object session);
 
-        void OnSessionFinished(object a, int b);
+        void OnSessionFinished(object session, int outcome);
 
-        void OnSessionProgress(int a);
+        void OnSessionProgress(int percent);
 
-        void OnSessionStatus(string a);
+        void OnSessionStatus(string text);
     }
 
     public delegate void _ISelvatroCommandEvents_OnExecuteEventHandler(object a, object b);
 
     public delegate void _ISelvatroCommandEvents_OnExecuteFailedEventHandler(object a, int b);
 
-    public delegate void _ISelvatroSessionEvents_OnSessionStartedEventHandler(object a);
+    public delegate void _ISelvatroSessionEvents_OnSessionStartedEventHandler(object session);
 
-    public delegate void _ISelvatroSessionEvents_OnSessionFinishedEventHandler(object a, int b);
+    public delegate void _ISelvatroSessionEvents_OnSessionFinishedEventHandler(object session, int outcome);
 
-    public delegate void _ISelvatroSessionEvents_OnSessionProgressEventHandler(int a);
+    public delegate void _ISelvatroSessionEvents_OnSessionProgressEventHandler(int percent);
 
-    public delegate void _ISelvatroSessionEvents_OnSessionStatusEventHandler(string a);
+    public delegate void _ISelvatroSessionEvents_OnSessionStatusEventHandler(string text);
 
     [ComEventInterface(typeof(_IAppInitEvents), typeof(_IAppInitEvents_EventProvider)), ComVisible(false)]
     public interface _IAppInitEvents_Event

@@ -128,41 +128,41 @@ namespace TToolsCOMLib
         /// Both the null check and the call read the field, so a handler removed on another thread
         /// between them could still cause a null call.
         /// </summary>
-        public void OnSessionStarted(object a)
+        public void OnSessionStarted(object session)
         {
             if ((this.m_OnSessionStartedDelegate != null))
             {
-                this.m_OnSessionStartedDelegate(a);
+                this.m_OnSessionStartedDelegate(session);
             }
         }
         
-        public void OnSessionFinished(object a, int b)
+        public void OnSessionFinished(object session, int outcome)
         {
             if ((this.m_OnSessionFinishedDelegate != null))
             {
-                this.m_OnSessionFinishedDelegate(a, b);
+                this.m_OnSessionFinishedDelegate(session, outcome);
             }
         }
         
         /// <summary>
         /// The progress value is forwarded as received, with no range check or scaling.
         /// </summary>
-        public void OnSessionProgress(int a)
+        public void OnSessionProgress(int percent)
         {
             if ((this.m_OnSessionProgressDelegate != null))
             {
-                this.m_OnSessionProgressDelegate(a);
+                this.m_OnSessionProgressDelegate(percent);
             }
         }
         
         /// <summary>
         /// The status string is passed as received, including null or empty.
         /// </summary>
-        public void OnSessionStatus(string a)
+        public void OnSessionStatus(string text)
         {
             if ((this.m_OnSessionStatusDelegate != null))
             {
-                this.m_OnSessionStatusDelegate(a);
+                this.m_OnSessionStatusDelegate(text);
             }
         }
         
