@@ -44,7 +44,7 @@ namespace TToolsCOMLib
             // ID, into an exception. When it throws, m_ConnectionPoint and the helper list keep
             // their old values.
             m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pPoint);
-            m_ConnectionPoint = (IConnectionPoint)pPoint;
+            m_ConnectionPoint = pPoint;
             m_aEventSinkHelpers = new ArrayList();
         }
 

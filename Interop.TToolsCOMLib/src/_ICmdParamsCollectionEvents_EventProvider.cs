@@ -7,7 +7,6 @@ using System;
 using System.Collections;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
-using TToolsCOMLib;
 namespace TToolsCOMLib
 {
     internal sealed partial class _ICmdParamsCollectionEvents_EventProvider : global::TToolsCOMLib._ICmdParamsCollectionEvents_Event, global::System.IDisposable
@@ -44,7 +43,7 @@ namespace TToolsCOMLib
             // If the container has no connection point for this ID, FindConnectionPoint throws,
             // and neither field below is assigned.
             m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pPoint);
-            m_ConnectionPoint = (IConnectionPoint)pPoint;
+            m_ConnectionPoint = pPoint;
             m_aEventSinkHelpers = new ArrayList();
         }
 

@@ -42,7 +42,7 @@ namespace TToolsCOMLib
             131
         });
         this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pPoint);
-        this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)pPoint;
+        this.m_ConnectionPoint = pPoint;
         // Always a new empty list, so Init keeps no helper that existed before it ran.
         this.m_aEventSinkHelpers = new global::System.Collections.ArrayList();
     }

@@ -43,7 +43,7 @@ namespace TToolsCOMLib
             192
         });
         this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pPoint);
-        this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)pPoint;
+        this.m_ConnectionPoint = pPoint;
         this.m_aEventSinkHelpers = new global::System.Collections.ArrayList();
     }
 

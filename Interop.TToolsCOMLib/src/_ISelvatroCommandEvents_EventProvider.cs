@@ -48,7 +48,7 @@ namespace TToolsCOMLib
             70
             });
             m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pPoint);
-            m_ConnectionPoint = (IConnectionPoint)pPoint;
+            m_ConnectionPoint = pPoint;
             m_aEventSinkHelpers = new ArrayList();
         }
 

@@ -41,7 +41,7 @@ namespace TToolsCOMLib
             140
         });
         this.m_ConnectionPointContainer.FindConnectionPoint(ref iid, out pPoint);
-        this.m_ConnectionPoint = (global::System.Runtime.InteropServices.ComTypes.IConnectionPoint)pPoint;
+        this.m_ConnectionPoint = pPoint;
         // Init does not check for an existing list and always replaces this field with an empty
         // one.
         this.m_aEventSinkHelpers = new global::System.Collections.ArrayList();
