@@ -1,7 +1,7 @@
 /*
  * Wraps a COM object as a connection point container for the command-parameter collection events.
  * Init resolves the connection point from a fixed interface ID and starts an empty helper list.
- * Dispose finalizes at once and then suppresses later finalization.
+ * Dispose runs Finalize at once.
  */
 using System;
 using System.Collections;
@@ -55,8 +55,6 @@ namespace TToolsCOMLib
         public void Dispose()
         {
             Finalize();
-            // Finalize has already run by this point, so SuppressFinalize stops the runtime from
-            // calling it again.
             GC.SuppressFinalize(this);
         }
     }

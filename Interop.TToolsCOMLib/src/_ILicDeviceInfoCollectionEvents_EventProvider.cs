@@ -54,8 +54,6 @@ namespace TToolsCOMLib
 
         public void Dispose()
         {
-            // Finalize runs here directly, and SuppressFinalize keeps the runtime from calling it
-            // a second time for this object.
             Finalize();
             global::System.GC.SuppressFinalize(this);
         }

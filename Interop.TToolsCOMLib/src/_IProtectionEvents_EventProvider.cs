@@ -57,8 +57,6 @@ namespace TToolsCOMLib
 
         public void Dispose()
         {
-            // Calling Finalize directly runs the finalizer now, and GC.SuppressFinalize then stops
-            // the runtime from running it again during collection.
             Finalize();
             global::System.GC.SuppressFinalize(this);
         }

@@ -1,7 +1,7 @@
 /*
  * Holds a COM object as a connection point container for the import-filter event interface. Init
  * locates that interface's connection point by a fixed ID and pairs it with a new, empty list of
- * sink helpers. Dispose calls Finalize itself and then suppresses runtime finalization.
+ * sink helpers. Dispose calls Finalize itself.
  */
 using System;
 using System.Collections;
@@ -54,8 +54,6 @@ namespace TToolsCOMLib
 
         public void Dispose()
         {
-            // Calling Finalize directly runs it once now, and SuppressFinalize keeps the runtime
-            // from running it again.
             Finalize();
             global::System.GC.SuppressFinalize(this);
         }

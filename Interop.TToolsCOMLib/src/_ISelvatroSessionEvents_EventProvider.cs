@@ -314,8 +314,6 @@ namespace TToolsCOMLib
 
         public void Dispose()
         {
-            // Finalize runs immediately, and SuppressFinalize then prevents a second run by the
-            // runtime.
             Finalize();
             GC.SuppressFinalize(this);
         }
