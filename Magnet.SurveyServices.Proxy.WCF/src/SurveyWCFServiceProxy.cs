@@ -262,12 +262,11 @@ namespace Magnet.SurveyServices.Proxy.WCF
                     RealTimeStartRequestNotificationDataContract realTimestartRequestNotifDataC = (RealTimeStartRequestNotificationDataContract)Notification;
                     RealTimeStartRequestNotification realTimestartRequestNotif = new RealTimeStartRequestNotification();
                     realTimestartRequestNotif.SenderSessionInfo = realTimestartRequestNotifDataC.SenderSessionInfo;
-                    OnSurveyNotification((SurveyNotification)realTimestartRequestNotif);
+                    OnSurveyNotification(realTimestartRequestNotif);
                 }
                 else if (Notification is RealTimeStopRequestNotificationDataContract)
                 {
-                    RealTimeStopRequestNotification Notif = new RealTimeStopRequestNotification();
-                    OnSurveyNotification((SurveyNotification)Notif);
+                    OnSurveyNotification(new RealTimeStopRequestNotification());
                 }
                 else if (Notification is RealTimeDataNotificationDataContract)
                 {
@@ -275,7 +274,7 @@ namespace Magnet.SurveyServices.Proxy.WCF
                     RealTimeDataNotification realtimedataNotif = new RealTimeDataNotification();
                     realtimedataNotif.DeviceGUID = realtimedataNotifDataC.DeviceGUID;
                     realtimedataNotif.RealTimeData = realtimedataNotifDataC.RealTimeData;
-                    OnSurveyNotification((SurveyNotification)realtimedataNotif);
+                    OnSurveyNotification(realtimedataNotif);
                 }
                 else if (Notification is RealTimeSessionNotificationDataContract)
                 {
@@ -283,7 +282,7 @@ namespace Magnet.SurveyServices.Proxy.WCF
                     RealTimeStatusNotification Notif = new RealTimeStatusNotification();
                     Notif.DeviceGUID = realTimeSessionNotifDataC.DeviceGUID;
                     Notif.Status = realTimeSessionNotifDataC.Status;
-                    OnSurveyNotification((SurveyNotification)Notif);
+                    OnSurveyNotification(Notif);
                 }
             }
             else if (Notification is DeviceStatusNotificationDataContract)
@@ -301,21 +300,21 @@ namespace Magnet.SurveyServices.Proxy.WCF
                 project.ProjectInboxID = Notif.ProjectConnectionData.ConnectedProject.InboxID;
                 }
                 N.ProjectConnectionData = new ProxyProjectConnection(Notif.ProjectConnectionData.UserSession, Notif.ProjectConnectionData.ConnectedDevice, project);
-                OnSurveyNotification((SurveyNotification)N);
+                OnSurveyNotification(N);
             }
             else if (Notification is RelayServerSessionEndedNotificationDataContract)
             {
                 RelayServerSessionEndedNotificationDataContract relayServerSessionEndedNotifDataC = (RelayServerSessionEndedNotificationDataContract)Notification;
                 RelayServerSessionEndedNotification relayServerSessionEndedNotif = new RelayServerSessionEndedNotification();
                 relayServerSessionEndedNotif.RelayCaster = Mapper.ConvertToRelayCaster(relayServerSessionEndedNotifDataC.Caster);
-                OnSurveyNotification((SurveyNotification)relayServerSessionEndedNotif);
+                OnSurveyNotification(relayServerSessionEndedNotif);
             }
             else if (Notification is RelayServerSessionStartedNotificationDataContract)
             {
                 RelayServerSessionStartedNotificationDataContract relayServerSessionStartedNotifDataC = (RelayServerSessionStartedNotificationDataContract)Notification;
                 RelayServerSessionStartedNotification relayServerSessionStartedNotif = new RelayServerSessionStartedNotification();
                 relayServerSessionStartedNotif.RelayCaster = Mapper.ConvertToRelayCaster(relayServerSessionStartedNotifDataC.Caster);
-                OnSurveyNotification((SurveyNotification)relayServerSessionStartedNotif);
+                OnSurveyNotification(relayServerSessionStartedNotif);
             }
         }
 
@@ -335,7 +334,7 @@ namespace Magnet.SurveyServices.Proxy.WCF
                 project.ProjectInboxID = projectCreateNotifDataC.ProjectInformation.InboxID;
                 ProjectCreatedNotification projectCreateNotif = new ProjectCreatedNotification();
                 projectCreateNotif.Project = project;
-                OnProjectNotification((ProjectNotification)projectCreateNotif);
+                OnProjectNotification(projectCreateNotif);
             }
             else if (Notification is ProjectDeletedNotificationDataContract)
             {
@@ -346,7 +345,7 @@ namespace Magnet.SurveyServices.Proxy.WCF
                 project.ProjectInboxID = projectdeleteNotifDataC.ProjectInformation.InboxID;
                 ProjectDeletedNotification projectdeleteNotif = new ProjectDeletedNotification();
                 projectdeleteNotif.Project = project;
-                OnProjectNotification((ProjectNotification)projectdeleteNotif);
+                OnProjectNotification(projectdeleteNotif);
             }
             else if (Notification is UserAddedToProjectNotificationDataContract)
             {
@@ -358,7 +357,7 @@ namespace Magnet.SurveyServices.Proxy.WCF
                 UserAddedToProjectNotification useraddedToProjectNotif = new UserAddedToProjectNotification();
                 useraddedToProjectNotif.Project = project;
                 useraddedToProjectNotif.ProjectMember = GetProxyProjectMember(useraddedToProjectNotifDataC.ProjectMember);
-                OnProjectNotification((ProjectNotification)useraddedToProjectNotif);
+                OnProjectNotification(useraddedToProjectNotif);
             }
             else if (Notification is UserRemovedFromProjectNotificationDataContract)
             {
@@ -370,7 +369,7 @@ namespace Magnet.SurveyServices.Proxy.WCF
                 UserRemovedFromProjectNotification userRemovedFromProjectNotif = new UserRemovedFromProjectNotification();
                 userRemovedFromProjectNotif.Project = project;
                 userRemovedFromProjectNotif.ProjectMember = GetProxyProjectMember(userRemovedFromProjectNotifDataC.ProjectMember);
-                OnProjectNotification((ProjectNotification)userRemovedFromProjectNotif);
+                OnProjectNotification(userRemovedFromProjectNotif);
             }
         }
 
