@@ -57,8 +57,7 @@ namespace Magnet.SurveyServicesModel
         /// </summary>
         public IObjectWithInbox[] GetSubObjects()
         {
-            IObjectWithInbox[] NullReturn = new IObjectWithInbox[0];
-            return NullReturn;
+            return new IObjectWithInbox[0];
         }
 
         #endregion
