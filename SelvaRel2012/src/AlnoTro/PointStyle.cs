@@ -96,22 +96,22 @@ namespace AlnoTro
 			string style_name = "MAGNET Point Label Style";
 			AeccLabelStyles point_label_styles = acc_doc.PointLabelStyles;
 			// A drawing that already has the style keeps it; only a missing one is added.
-			AeccLabelStyle password_label_style;
+			AeccLabelStyle label_style;
 			try
 			{
-				password_label_style = point_label_styles[style_name];
+				label_style = point_label_styles[style_name];
 			}
 			catch
 			{
-				password_label_style = point_label_styles.Add(style_name);
+				label_style = point_label_styles.Add(style_name);
 			}
 
-			int num_text_comps = password_label_style.TextComponents.Count;
+			int num_text_comps = label_style.TextComponents.Count;
 			// Removes existing components from last to first so the indices of the remaining ones
 			// stay valid.
 			for (int i = num_text_comps - 1; i >= 0; --i)
 			{
-				password_label_style.TextComponents.Remove(i);
+				label_style.TextComponents.Remove(i);
 			}
 
 			double displayTextSize = PointSymbol.SymbolSize*2, fontDistance = session.CurrentGlobalSettings.FontDistance;
@@ -121,7 +121,7 @@ namespace AlnoTro
 			fontDistance = fontDistance / (acc_doc.Settings.DrawingSettings.UnitZoneSettings.DrawingScale * 1000);
 
 			// 点名
-			AeccLabelStyleTextComponent nm_tx_comp = password_label_style.TextComponents.Add("Point Name");
+			AeccLabelStyleTextComponent nm_tx_comp = label_style.TextComponents.Add("Point Name");
 			nm_tx_comp.Contents.Value = "<[Name]>";
 			nm_tx_comp.AnchorPoint.Value = AeccAnchorLocationType.aeccTopLeft;
 			nm_tx_comp.Attachment.Value = AeccTextAttachmentType.aeccTextRightBottom;
@@ -130,7 +130,7 @@ namespace AlnoTro
 			nm_tx_comp.BorderStyle.Gap.Value = fontDistance;
 
 			// 標高
-			AeccLabelStyleTextComponent el_tx_comp = password_label_style.TextComponents.Add("Point Elevation");
+			AeccLabelStyleTextComponent el_tx_comp = label_style.TextComponents.Add("Point Elevation");
 			el_tx_comp.Contents.Value = "<[Point Elevation]>";
 			el_tx_comp.AnchorPoint.Value = AeccAnchorLocationType.aeccCenterLeft;
 			el_tx_comp.Attachment.Value = AeccTextAttachmentType.aeccTextLeftMiddleLine;
@@ -139,7 +139,7 @@ namespace AlnoTro
 			el_tx_comp.BorderStyle.Gap.Value = fontDistance;
 
 			// 属性
-			AeccLabelStyleTextComponent ds_tx_comp = password_label_style.TextComponents.Add("Point Description");
+			AeccLabelStyleTextComponent ds_tx_comp = label_style.TextComponents.Add("Point Description");
 			ds_tx_comp.Contents.Value = "<[Full Description]>";
 			ds_tx_comp.AnchorPoint.Value = AeccAnchorLocationType.aeccBottomLeft;
 			ds_tx_comp.Attachment.Value = AeccTextAttachmentType.aeccTextBottomLine;
@@ -147,7 +147,7 @@ namespace AlnoTro
 			ds_tx_comp.Color.Value = (int)InfoLayers.CodeStyleLayer.LayerColor;
 			ds_tx_comp.BorderStyle.Gap.Value = fontDistance;
 
-			return password_label_style;
+			return label_style;
 		}
 
 
