@@ -26,11 +26,11 @@ namespace AlnoTro
 				session.AeccPointStyles = new Dictionary<string,AeccPointStyle>();
 				// Seventeen symbol types are created; type 15 uses an empty name, giving a style
 				// with no symbol.
-				for (int i = 0; i < 17; ++i)
+				for (int i = 0; i < (int)PointSymbol.EPointSymbolNames.eMaxSymbolName; ++i)
 				{
 					string st = string.Empty;
 
-					if (i != 15)		//Bug 2949 no symbol
+					if (i != (int)PointSymbol.EPointSymbolNames.eNoSymbol)		//Bug 2949 no symbol
 						st = PointSymbol.SymbolTypeToString(i);
 
 					try
