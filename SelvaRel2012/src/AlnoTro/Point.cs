@@ -71,8 +71,8 @@ namespace AlnoTro
             AcDbDBPoint addedPt = new AcDbDBPoint(newPt);
 
             // Get the block to append this new entity.
-            AcDbBlockTable pointDetailsBlockTable = (AcDbBlockTable)transaction.GetObject(database.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
-            AcDbBlockTableRecord blockTableRecord = (AcDbBlockTableRecord)transaction.GetObject(pointDetailsBlockTable[AcDbBlockTableRecord.ModelSpace], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+            AcDbBlockTable blockTable = (AcDbBlockTable)transaction.GetObject(database.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+            AcDbBlockTableRecord blockTableRecord = (AcDbBlockTableRecord)transaction.GetObject(blockTable[AcDbBlockTableRecord.ModelSpace], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 
             // The layer is created when it does not exist yet. It must be resolved before
             // AppendEntity so that the point is on that layer when it enters the database.
@@ -105,8 +105,8 @@ namespace AlnoTro
             AcCmTransaction transaction = session.CurrentTransaction;
 
             System.Collections.ArrayList result = new System.Collections.ArrayList();
-            AcDbBlockTable pointDetailsBlockTable = (AcDbBlockTable)transaction.GetObject(database.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
-            AcDbBlockTableRecord blockTableRecord = (transaction.GetObject(pointDetailsBlockTable[AcDbBlockTableRecord.ModelSpace], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as AcDbBlockTableRecord);
+            AcDbBlockTable blockTable = (AcDbBlockTable)transaction.GetObject(database.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+            AcDbBlockTableRecord blockTableRecord = (transaction.GetObject(blockTable[AcDbBlockTableRecord.ModelSpace], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead) as AcDbBlockTableRecord);
 
             // Clearing before the scan keeps indices dense and starting at zero. Two points give
             // indices 0 and 1, even if the cache held entries from a previous call.
