@@ -152,8 +152,8 @@ namespace AlnoTro {
                 foreach (AECCLAND.AeccPoint pt in pt_collection) {
                     // Model space points are already in drawing coordinates, so the identity
                     // transform leaves their positions unchanged.
-                    long new_hash = civil3d_session.AeccPoints.Add(pt, AG.Matrix3d.Identity);
-                    list.Add(new_hash);
+                    long index = civil3d_session.AeccPoints.Add(pt, AG.Matrix3d.Identity);
+                    list.Add(index);
                 }
             }
 
@@ -179,8 +179,8 @@ namespace AlnoTro {
                                 // this particular reference.
                                 AG.Matrix3d m3d = AeccDatabaseServices.GetTransformMatrix(br, block);
 
-                                long new_hash = civil3d_session.AeccPoints.Add(poi, m3d);
-                                list.Add(new_hash);
+                                long index = civil3d_session.AeccPoints.Add(poi, m3d);
+                                list.Add(index);
                             }
                         }
                     }
@@ -420,8 +420,8 @@ namespace AlnoTro {
                 ADB.DBObject obj = trans.GetObject(obj_id, ADB.OpenMode.ForRead);
                 if (obj is ADB.Arc) {
                     ADB.Arc arc = obj as ADB.Arc;
-                    long new_hash = civil3d_session.Arcs.Add(arc, AG.Matrix3d.Identity);
-                    list.Add(new_hash);
+                    long index = civil3d_session.Arcs.Add(arc, AG.Matrix3d.Identity);
+                    list.Add(index);
                 }
                 else if (obj is ADB.BlockReference) {
                     ADB.BlockReference br = obj as ADB.BlockReference;
@@ -444,8 +444,8 @@ namespace AlnoTro {
                 ADB.DBObject obj = session.CurrentTransaction.GetObject(obj_id, ADB.OpenMode.ForRead);
                 if (obj is ADB.Arc) {
                     ADB.Arc arc = obj as ADB.Arc;
-                    long new_hash = session.Arcs.Add(arc, transform);
-                    list.Add(new_hash);
+                    long index = session.Arcs.Add(arc, transform);
+                    list.Add(index);
                 }
             }
         }
