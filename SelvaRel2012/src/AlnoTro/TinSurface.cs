@@ -362,11 +362,11 @@ namespace AlnoTro
             out Int32 vertex_count)
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
-            InternalRepresentation line = session.TinSurfaces.Get(id);
+            InternalRepresentation surface = session.TinSurfaces.Get(id);
 
-            name = line.Name;
-            layer_name = line.Layer;
-            vertex_count = line.Vertices.Count;
+            name = surface.Name;
+            layer_name = surface.Layer;
+            vertex_count = surface.Vertices.Count;
         }
 
         public static void GetVertex(int hSession, Int64 handle, Int32 vertex_id,
@@ -375,8 +375,8 @@ namespace AlnoTro
             out double h)
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
-            InternalRepresentation line = session.TinSurfaces.Get(handle);
-            InternalRepresentation.Vertex vertex = line.Vertices[vertex_id];
+            InternalRepresentation surface = session.TinSurfaces.Get(handle);
+            InternalRepresentation.Vertex vertex = surface.Vertices[vertex_id];
 
             // Y is returned as n and X as e, the pairing Text.Write uses when placing labels.
             n = vertex.Position.Y;
