@@ -16,7 +16,7 @@ namespace AlnoTro
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
-            Autodesk.AutoCAD.DatabaseServices.Database imported = session.CurrentDatabase;
+            Autodesk.AutoCAD.DatabaseServices.Database db = session.CurrentDatabase;
             Autodesk.AutoCAD.ApplicationServices.Document Doc = session.CurrentDocument;
             Autodesk.AutoCAD.DatabaseServices.Transaction Trans = session.CurrentTransaction;
             SelvaRel.GlobalSettings settings = session.CurrentGlobalSettings;
@@ -43,9 +43,9 @@ namespace AlnoTro
 
             // Uses the drawing's current text style rather than a fixed one, so label appearance
             // follows whatever style is current.
-            m.TextStyleId = imported.Textstyle;
+            m.TextStyleId = db.Textstyle;
 
-            Autodesk.AutoCAD.DatabaseServices.BlockTable blkTable = (Autodesk.AutoCAD.DatabaseServices.BlockTable)Trans.GetObject(imported.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
+            Autodesk.AutoCAD.DatabaseServices.BlockTable blkTable = (Autodesk.AutoCAD.DatabaseServices.BlockTable)Trans.GetObject(db.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForRead);
             Autodesk.AutoCAD.DatabaseServices.BlockTableRecord btr = (Autodesk.AutoCAD.DatabaseServices.BlockTableRecord)Trans.GetObject(blkTable[Autodesk.AutoCAD.DatabaseServices.BlockTableRecord.ModelSpace], Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
             Autodesk.AutoCAD.DatabaseServices.ObjectId objectId = btr.AppendEntity(m);
             // The MText must be registered with the transaction after appending, or it is not
@@ -63,10 +63,10 @@ namespace AlnoTro
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
-            Autodesk.AutoCAD.DatabaseServices.Database imported = session.CurrentDatabase;
+            Autodesk.AutoCAD.DatabaseServices.Database db = session.CurrentDatabase;
             Autodesk.AutoCAD.DatabaseServices.Transaction Trans = session.CurrentTransaction;
 
-            InfoLayers.CreateOrReturnInfoLayer(il, String.Empty, imported, Trans);
+            InfoLayers.CreateOrReturnInfoLayer(il, String.Empty, db, Trans);
             Write(hSession, il.LayerName, text, n, e, h, il.Index);
         }
 

@@ -22,16 +22,16 @@ namespace AlnoTro
         {
             SelvaRel.Civil3DSession session = SelvaRel.Civil3DSessions.GetSession(hSession);
 
-            Autodesk.AutoCAD.DatabaseServices.Database imported = session.CurrentDatabase;
+            Autodesk.AutoCAD.DatabaseServices.Database db = session.CurrentDatabase;
             Autodesk.AutoCAD.ApplicationServices.Document Doc = session.CurrentDocument;
             Autodesk.AutoCAD.DatabaseServices.Transaction Trans = session.CurrentTransaction;
 
-            Autodesk.AutoCAD.Interop.Common.AcadDatabase acCur = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)imported.AcadDatabase;
+            Autodesk.AutoCAD.Interop.Common.AcadDatabase acCur = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)db.AcadDatabase;
             Autodesk.AutoCAD.Interop.Common.AcadModelSpace oMSpace = acCur.ModelSpace;
 
             Autodesk.AutoCAD.Geometry.Point3d insertPt = new Autodesk.AutoCAD.Geometry.Point3d(e, n, h);
 
-            Autodesk.AutoCAD.DatabaseServices.BlockTable blkTable = (Autodesk.AutoCAD.DatabaseServices.BlockTable)Trans.GetObject(imported.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
+            Autodesk.AutoCAD.DatabaseServices.BlockTable blkTable = (Autodesk.AutoCAD.DatabaseServices.BlockTable)Trans.GetObject(db.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
 
             Autodesk.AutoCAD.DatabaseServices.BlockTableRecord btrBlock = new Autodesk.AutoCAD.DatabaseServices.BlockTableRecord();
 
@@ -56,7 +56,7 @@ namespace AlnoTro
             btr.AppendEntity(blkRef);
             Trans.AddNewlyCreatedDBObject(blkRef, true);
 
-            Autodesk.AutoCAD.DatabaseServices.ObjectId layer_id = WelneNix.DatabaseServices.CreateOrReturnLayer(layer_name, imported, Trans);
+            Autodesk.AutoCAD.DatabaseServices.ObjectId layer_id = WelneNix.DatabaseServices.CreateOrReturnLayer(layer_name, db, Trans);
             blkRef.LayerId = layer_id;
 
             // Negative colour, style or width each mean ByLayer, so the arc then follows the layer
@@ -72,7 +72,7 @@ namespace AlnoTro
 
             if (style >= 0)
             {
-                Autodesk.AutoCAD.DatabaseServices.LinetypeTable ltype_table = (Autodesk.AutoCAD.DatabaseServices.LinetypeTable)imported.TransactionManager.GetObject(imported.LinetypeTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite, false);
+                Autodesk.AutoCAD.DatabaseServices.LinetypeTable ltype_table = (Autodesk.AutoCAD.DatabaseServices.LinetypeTable)db.TransactionManager.GetObject(db.LinetypeTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite, false);
 
                 String lineType = Polyline.LineTypeToString(style);
                 // An existing linetype is reused; otherwise a standard one is created, and if that
