@@ -27,7 +27,7 @@ namespace AlnoTro
             Transaction transaction = session.CurrentTransaction;
 
             Autodesk.AutoCAD.Interop.Common.AcadDatabase iAcadDatabase = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)database.AcadDatabase;
-            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadBlocks = iAcadDatabase.ModelSpace;
+            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadModelSpace = iAcadDatabase.ModelSpace;
 
             // Survey order is north/east/height, but AutoCAD X is east and Y is north, so e and n
             // are swapped into X and Y here.

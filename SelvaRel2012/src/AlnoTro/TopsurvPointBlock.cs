@@ -28,7 +28,7 @@ namespace AlnoTro
             GlobalSettings global_settings = session.CurrentGlobalSettings;
 
             Autodesk.AutoCAD.Interop.Common.AcadDatabase iAcadDatabase = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)database.AcadDatabase;
-            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadBlocks = iAcadDatabase.ModelSpace;
+            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadModelSpace = iAcadDatabase.ModelSpace;
 
             // X is east and Y is north, so e and n are swapped from their parameter order.
             double[] point = new double[3];

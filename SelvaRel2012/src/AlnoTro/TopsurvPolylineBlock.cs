@@ -26,7 +26,7 @@ namespace AlnoTro
             Transaction transaction = session.CurrentTransaction;
 
             Autodesk.AutoCAD.Interop.Common.AcadDatabase iAcadDatabase = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)database.AcadDatabase;
-            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadBlocks = iAcadDatabase.ModelSpace;
+            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadModelSpace = iAcadDatabase.ModelSpace;
 
             // X is east and Y is north, so e and n are swapped.
             double[] point = new double[3];
@@ -100,7 +100,7 @@ namespace AlnoTro
             SelvaRel.GlobalSettings global_settings = session.CurrentGlobalSettings;
 
             Autodesk.AutoCAD.Interop.Common.AcadDatabase iAcadDatabase = (Autodesk.AutoCAD.Interop.Common.AcadDatabase)database.AcadDatabase;
-            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadBlocks = iAcadDatabase.ModelSpace;
+            Autodesk.AutoCAD.Interop.Common.AcadModelSpace iAcadModelSpace = iAcadDatabase.ModelSpace;
 
             // X is east and Y is north, so e and n are swapped.
             double[] point = new double[3];
