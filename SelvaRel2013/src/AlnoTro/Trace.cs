@@ -30,16 +30,16 @@ namespace AlnoTro
         /// </summary>
         public static void Message(Exception e)
         {
-            String n;
+            String full_message;
             String szDateTime = System.DateTime.Now.ToLongDateString() + " " + System.DateTime.Now.ToLongTimeString();
             
-            n = @">Exception thrown, " +
+            full_message = @">Exception thrown, " +
                 "\nat time " + szDateTime +
                 "\nStack trace : " + e.StackTrace +
                 "\nMessage : " + e.Message +
                 "\nSource : " + e.Source + "\n";
 
-            Message(n);
+            Message(full_message);
         }
     }
 }
