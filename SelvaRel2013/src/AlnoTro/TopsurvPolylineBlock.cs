@@ -98,7 +98,7 @@ namespace AlnoTro
             // The label sits one FontDistance right of the origin and one TextSize plus
             // FontDistance above it; for example TextSize 2 and FontDistance 0.5 put it at (e+0.5,
             // n+2.5).
-            Autodesk.AutoCAD.Geometry.Point3d origin2 = new Autodesk.AutoCAD.Geometry.Point3d(new double[3] { e + globalSettings.FontDistance, n + globalSettings.TextSize + globalSettings.FontDistance, h });
+            Autodesk.AutoCAD.Geometry.Point3d text_position = new Autodesk.AutoCAD.Geometry.Point3d(new double[3] { e + globalSettings.FontDistance, n + globalSettings.TextSize + globalSettings.FontDistance, h });
 
             Autodesk.AutoCAD.DatabaseServices.BlockTable b_table = (Autodesk.AutoCAD.DatabaseServices.BlockTable)appTransaction.GetObject(appDatabase.BlockTableId, Autodesk.AutoCAD.DatabaseServices.OpenMode.ForWrite);
             Autodesk.AutoCAD.DatabaseServices.BlockTableRecord cb_record = new Autodesk.AutoCAD.DatabaseServices.BlockTableRecord();
@@ -128,7 +128,7 @@ namespace AlnoTro
 
             Autodesk.AutoCAD.DatabaseServices.MText text = new Autodesk.AutoCAD.DatabaseServices.MText();
             text.SetDatabaseDefaults();
-            text.Location = origin2;
+            text.Location = text_position;
             text.Layer = layer_name;
             text.Contents = name;
             text.TextHeight = globalSettings.TextSize;
