@@ -151,7 +151,7 @@ namespace AlnoTro
             else
             {
                 // Colour index 256 is the ByLayer colour.
-                curve.Color = Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByLayer, (short)256);
+                curve.Color = Autodesk.AutoCAD.Colors.Color.FromColorIndex(Autodesk.AutoCAD.Colors.ColorMethod.ByLayer, 256);
             }
             //Set style of polyline
             if(style >= 0)
