@@ -35,9 +35,7 @@ namespace WelneNix
                 Matrix3d mat1 = Matrix3d.Displacement(new Vector3d(to3DBlockOrigin));
                 // Scale and rotation are applied first, then the displacement; e.g. insertion
                 // (10,5,0), origin (2,1,0) scales and rotates about (2,1,0) then moves by (8,4,0).
-                Matrix3d mat2 = mat1 * mat0;
-
-                return mat2;
+                return mat1 * mat0;
             }
             catch { }
 

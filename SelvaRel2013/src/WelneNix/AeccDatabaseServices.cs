@@ -56,8 +56,7 @@ namespace WelneNix
                 Matrix3d mRot = Matrix3d.Rotation(br.Rotation, Vector3d.ZAxis, new Point3d(dPt2)) * Matrix3d.Scaling(br.XScaleFactor, new Point3d(dPt2));
                 Matrix3d mTrans = Matrix3d.Displacement(new Vector3d(dTrans));
 
-                Matrix3d mat = mTrans * mRot;
-                return mat;
+                return mTrans * mRot;
             }
             catch
             {
