@@ -19,7 +19,7 @@ namespace WelneNix
         {
             // Handles and ints are treated as the same number; the long to int direction truncates
             // values above int.MaxValue.
-            return (long)id;
+            return id;
         }
         public static long ObjectIdToHandle(long id)
         {
