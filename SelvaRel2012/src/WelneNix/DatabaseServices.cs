@@ -85,7 +85,7 @@ namespace WelneNix
 		public static void AeccCreateLayer(IAeccDocument oAeccDoc, string layer_name)
 		{
 		        
-			AcadLayers layers = (AcadLayers)oAeccDoc.Layers;
+			AcadLayers layers = oAeccDoc.Layers;
 			bool found_layer = false;
 
 			foreach (AcadLayer l in layers)
