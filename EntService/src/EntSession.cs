@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Magnet.BasicServices.Proxy;
 using Magnet.BasicServicesModel;
 using Magnet.SurveyServices.Access;
 using Magnet.SurveyServicesModel;
@@ -109,7 +108,7 @@ namespace EntService
         /// </summary>
         public void ReceiveUnreadMessages()
         {
-            foreach (ChatMessageNotification message in ((IChatProxy)Magnet.Proxy).GetUnreadChatMessages(Magnet.SessionID))
+            foreach (ChatMessageNotification message in Magnet.Proxy.GetUnreadChatMessages(Magnet.SessionID))
                 Magnet_OnChatNotification(message);
         }
 
