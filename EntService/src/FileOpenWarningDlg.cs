@@ -88,10 +88,9 @@ namespace EntService
             {
                 ReasonLabel.Text = value.Message;
                 // We don't allow overwriting on readonly file
-                Type t = value.GetType();
                 // The type must match exactly; a subclass such as FileNotFoundException fails this
                 // test, so Overwrite and Use unique name are disabled for it.
-                if (t.Equals(typeof(System.IO.IOException)))
+                if (value.GetType().Equals(typeof(System.IO.IOException)))
                 {
                     OverwritebButton.Enabled = true;
                     UseUniqueButton.Enabled = true;
