@@ -58,9 +58,9 @@ namespace Magnet.BasicServices.Proxy.WCF
         {
             // The configuration file sits next to this assembly and is named after it with
             // ".config" appended, for example "Proxy.dll" becomes "Proxy.dll.config".
-            String CfgFile = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
+            String CfgDir = System.IO.Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location);
             String CfgName = Path.GetFileName(Assembly.GetExecutingAssembly().Location);
-            return Path.Combine(CfgFile, CfgName) + ".config";
+            return Path.Combine(CfgDir, CfgName) + ".config";
         }
 
         /// <summary>
