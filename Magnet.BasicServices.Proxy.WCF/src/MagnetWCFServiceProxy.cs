@@ -233,7 +233,7 @@ namespace Magnet.BasicServices.Proxy.WCF
                 // aborts any leftover client, then creates a new one.
                 this.BeginReceiveSessionNotification((UInt64)Res.AsyncState);
             }
-            catch (TimeoutException timeEx)
+            catch (TimeoutException)
             {
                 // A timeout only means no notification arrived in time, so the channel is dropped
                 // and the poll restarts. Any other failure ends the notification loop until the
@@ -292,7 +292,7 @@ namespace Magnet.BasicServices.Proxy.WCF
                 }
                 this.BeginReceiveChatNotification((UInt64)Res.AsyncState);
             }
-            catch (TimeoutException timeEx)
+            catch (TimeoutException)
             {
                 AbortChatCallback();
                 try { this.BeginReceiveChatNotification((UInt64)Res.AsyncState); }
