@@ -637,14 +637,14 @@ namespace Magnet.BasicServices.Proxy.WCF
         {
             using (ChannelClient<IChatService> channel = new ChannelClient<IChatService>(_ChatServiceChannel))
             {
-                ChatMessageNotificationDataContract[] These = channel.Channel.GetUnreadChatMessages(SessionID);
+                ChatMessageNotificationDataContract[] Messages = channel.Channel.GetUnreadChatMessages(SessionID);
                 // An empty server result gives an empty array; a null result would throw here.
-                ChatMessageNotification[] Those = new ChatMessageNotification[These.Length];
-                for (int i = 0; i < These.Length; i++)
+                ChatMessageNotification[] Notifications = new ChatMessageNotification[Messages.Length];
+                for (int i = 0; i < Messages.Length; i++)
                 {
-                    Those[i] = GetChatMessageNotif(These[i]);
+                    Notifications[i] = GetChatMessageNotif(Messages[i]);
                 }
-                return Those;
+                return Notifications;
             }
         }
 
