@@ -751,10 +751,10 @@ namespace Magnet.BasicServices.Proxy.WCF
                     DownloadFileRequest Info = new DownloadFileRequest();
                     Info.SessionID = SessionID;
                     Info.FileIdentifier = FileID;
-                    DownloadFileInfo Stream = channel.Channel.DownloadFiles(Info);
+                    DownloadFileInfo Download = channel.Channel.DownloadFiles(Info);
                     // The returned MagnetFile wraps the response stream, so the caller is
                     // responsible for reading and disposing it.
-                    return new MagnetFile(Stream.FilesStream, Stream.Length, Stream.FileName);
+                    return new MagnetFile(Download.FilesStream, Download.Length, Download.FileName);
                 }
                 catch (Exception ex)
                 {
