@@ -29,10 +29,10 @@ namespace Magnet.BasicServices.Proxy.WCF
                 {
                     // The generated channel also implements IClientChannel, so its state can be
                     // read and it can be closed or aborted.
-                    var item = (IClientChannel)_ChannelField;
+                    var channel = (IClientChannel)_ChannelField;
                     // A faulted or closed channel is discarded and replaced on this access, so
                     // callers always get a fresh channel after a fault or close.
-                    if (item.State == CommunicationState.Faulted || item.State == CommunicationState.Closed)
+                    if (channel.State == CommunicationState.Faulted || channel.State == CommunicationState.Closed)
                     {
                         Abort();
                     }
