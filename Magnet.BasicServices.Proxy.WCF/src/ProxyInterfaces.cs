@@ -22,7 +22,6 @@ namespace Magnet.BasicServices.Proxy
 
     public interface IChatProxy
     {
-        ChatMessageNotification[] GetUnreadChatMessages(ulong SessionID);
     }
 
     public interface IFileTransferProxy
